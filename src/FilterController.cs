@@ -1,0 +1,22 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class FilterController {
+	public bool active;
+
+	public virtual void Awake() {
+	}
+	
+	public virtual void Start() {
+		// Routes the serialized flag through SetActive so overrides apply the initial state.
+		SetActive(active);
+	}
+	
+	public virtual void Update() {
+	}
+
+	public virtual void SetActive(bool _active) {
+		active = _active;
+	}
+}
