@@ -1,8 +1,8 @@
-public enum AbberationEffectQualitySettings { None, Cheap, High };
+public enum AbberationEffectQualitySettings { Off, Cheap, High };
 public enum Axis4D { xy, xz, xw, yz, yw, zw };
-public enum BloomEffectQualitySettings { None, Cheap, High };
-public enum BlurEffectQualitySettings { None, Low, Medium, High };
-public enum CRTEffectQualitySettings { None, High };
+public enum BloomEffectQualitySettings { Off, Cheap, High };
+public enum BlurEffectQualitySettings { Off, Low, Medium, High };
+public enum CRTEffectQualitySettings { Off, High };
 public enum CameraFOVMode {Static, LinearTime, LinearDistance, LinearSpeed};
 public enum CameraStates{Playing};
 public enum Components{x,y,z};
@@ -21,6 +21,7 @@ public enum PlayerPositionMode { Center, Inside, Outside };
 public enum PlayerStates{Stationary,AutoStatic,AutoDrift,AutoPlaying,Tutorial,Playing};
 public enum RadiusChangeMode{Linear,LinearReverse,Random,None};
 public enum ShapeProgressionMode{Linear,LinearRepeat,Random,Infinite,None}
+public enum Shapes { Triangle = 3, Square, Pentagon, Hexagon, Octagon = 8 };
 public enum ShapeProgressionRequirementMode { Gates, Timer, Distance, InstantOnce, None };
 public enum TitleScreenStates{LogoScreen,TitleScreen,ModeSelectScreen, GameModeScreen, StartingGameMode, EnteringGameMode, Credits};
 public enum TutorialStates{Inactive,TeachingControls,TeachingGates};

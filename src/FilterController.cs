@@ -20,3 +20,27 @@ public class FilterController {
 		active = _active;
 	}
 }
+
+[Serializable]
+public class LowPassFilterController : FilterController {
+}
+
+[Serializable]
+public class HighPassFilterController : FilterController {
+}
+
+[Serializable]
+public class EchoFilterController : FilterController {
+}
+
+[Serializable]
+public class DistortionFilterController : FilterController {
+}
+
+[Serializable]
+public class ReverbFilterController : FilterController {
+}
+
+[Serializable]
+public class ChorusFilterController : FilterController {
+}

@@ -52,7 +52,7 @@ public class GUIController : MonoBehaviour {
 	
 	public void StartGUIController() {
 		// The debug overlay starts visible only on PC; the d key toggles it on any device.
-		if (MainController.inst.deviceType == DeviceTypes.PC) {
+		if (MainController.inst.deviceType == DeviceTypes.Desktop) {
 			showDebugInformation = true;
 		} else {
 			showDebugInformation = false;

@@ -95,7 +95,7 @@ public class InputController : MonoBehaviour
 				
 				// The initial control type comes only from the device type. Unknown devices fall
 				// back to keyboard.
-				if (MainController.inst.deviceType == DeviceTypes.Handheld) {
+				if (MainController.inst.deviceType == DeviceTypes.Mobile) {
 						controlType = ControlTypes.Touch;
 				} else if (MainController.inst.deviceType == DeviceTypes.Desktop) {
 						controlType = ControlTypes.Keyboard;
@@ -370,7 +370,7 @@ public class InputController : MonoBehaviour
 				}
 				
 				//DETECT INPUT TYPE
-				if (MainController.inst.deviceType == DeviceTypes.Handheld) {
+				if (MainController.inst.deviceType == DeviceTypes.Mobile) {
 						//XPERIA
 						if (SystemInfo.deviceModel == "Sony Ericsson R800i") {
 								// This matches one specific device model and switches to

@@ -18,7 +18,7 @@ public class PlayerPrefController : MonoBehaviour {
 
 	public float autoSaveFrequency = 8f; // Seconds between autosaving
 
-	private string scoreboardURL = "http://www.tunnelscores.example/postusersavedata.php";
+	public string scoreboardURL = "http://www.tunnelscores.example/postusersavedata.php";
 	private string secretKey = "YOUR_SECRET_KEY";
 
 	void Awake () {

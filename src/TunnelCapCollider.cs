@@ -48,7 +48,7 @@ public class TunnelCapCollider : MonoBehaviour {
 	/// this one.
 	/// </summary>
 	void Update(){
-		if(MainController.inst.deviceType == DeviceType.Editor){
+		if(MainController.inst.deviceType == DeviceTypes.Mobile){
 			// In this branch, frames with no touch are skipped entirely.
 			if(Input.touches.Length == 0){
 				return;

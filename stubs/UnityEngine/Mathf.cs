@@ -1,0 +1,148 @@
+// Stand-in for the Unity engine: float maths and random numbers.
+using System;
+
+namespace UnityEngine {
+	public static class Mathf {
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float NegativeInfinity = float.NegativeInfinity;
+		public static readonly float Epsilon = float.Epsilon;
+
+		public static float Sin(float f) => (float)Math.Sin(f);
+		public static float Cos(float f) => (float)Math.Cos(f);
+		public static float Tan(float f) => (float)Math.Tan(f);
+		public static float Asin(float f) => (float)Math.Asin(f);
+		public static float Acos(float f) => (float)Math.Acos(f);
+		public static float Atan(float f) => (float)Math.Atan(f);
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+		public static float Sqrt(float f) => (float)Math.Sqrt(f);
+		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+		public static float Exp(float p) => (float)Math.Exp(p);
+		public static float Log(float f) => (float)Math.Log(f);
+		public static float Log(float f, float p) => (float)Math.Log(f, p);
+		public static float Log10(float f) => (float)Math.Log10(f);
+
+		public static float Abs(float f) => Math.Abs(f);
+		public static int Abs(int v) => Math.Abs(v);
+		public static float Min(float a, float b) => a < b ? a : b;
+		public static int Min(int a, int b) => a < b ? a : b;
+		public static float Min(params float[] v) {
+			if (v.Length == 0) return 0;
+			float m = v[0];
+			for (int i = 1; i < v.Length; i++) if (v[i] < m) m = v[i];
+			return m;
+		}
+		public static int Min(params int[] v) {
+			if (v.Length == 0) return 0;
+			int m = v[0];
+			for (int i = 1; i < v.Length; i++) if (v[i] < m) m = v[i];
+			return m;
+		}
+		public static float Max(float a, float b) => a > b ? a : b;
+		public static int Max(int a, int b) => a > b ? a : b;
+		public static float Max(params float[] v) {
+			if (v.Length == 0) return 0;
+			float m = v[0];
+			for (int i = 1; i < v.Length; i++) if (v[i] > m) m = v[i];
+			return m;
+		}
+		public static int Max(params int[] v) {
+			if (v.Length == 0) return 0;
+			int m = v[0];
+			for (int i = 1; i < v.Length; i++) if (v[i] > m) m = v[i];
+			return m;
+		}
+
+		// Round and RoundToInt send halves to the even neighbour, as Unity documents.
+		public static float Floor(float f) => (float)Math.Floor(f);
+		public static float Ceil(float f) => (float)Math.Ceiling(f);
+		public static float Round(float f) => (float)Math.Round(f);
+		public static int FloorToInt(float f) => (int)Math.Floor(f);
+		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+		public static int RoundToInt(float f) => (int)Math.Round(f);
+		public static float Sign(float f) => f >= 0f ? 1f : -1f;
+
+		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
+
+		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
+		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
+		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
+		public static float MoveTowards(float current, float target, float maxDelta) {
+			if (Math.Abs(target - current) <= maxDelta) return target;
+			return current + Sign(target - current) * maxDelta;
+		}
+		public static bool Approximately(float a, float b) {
+			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
+		}
+
+		// 2-D gradient noise on an integer lattice with a fixed permutation; about 0..1, 0.5 on lattice points.
+		static readonly int[] perm = MakePermutation();
+		static int[] MakePermutation() {
+			int[] p = new int[512];
+			for (int i = 0; i < 256; i++) p[i] = i;
+			uint s = 0x9E3779B9u;
+			for (int i = 255; i > 0; i--) {
+				s ^= s << 13; s ^= s >> 17; s ^= s << 5;
+				int j = (int)(s % (uint)(i + 1));
+				int t = p[i]; p[i] = p[j]; p[j] = t;
+			}
+			for (int i = 0; i < 256; i++) p[i + 256] = p[i];
+			return p;
+		}
+		static float Grad(int h, float x, float y) {
+			const float d = 0.70710678f;
+			switch (h & 7) {
+				case 0: return x;
+				case 1: return -x;
+				case 2: return y;
+				case 3: return -y;
+				case 4: return (x + y) * d;
+				case 5: return (x - y) * d;
+				case 6: return (-x + y) * d;
+				default: return (-x - y) * d;
+			}
+		}
+		static float Fade(float t) => t * t * t * (t * (t * 6f - 15f) + 10f);
+		public static float PerlinNoise(float x, float y) {
+			double fx = Math.Floor(x), fy = Math.Floor(y);
+			int xi = (int)((long)fx & 255), yi = (int)((long)fy & 255);
+			float xf = (float)(x - fx), yf = (float)(y - fy);
+			float u = Fade(xf), v = Fade(yf);
+			int aa = perm[perm[xi] + yi], ab = perm[perm[xi] + yi + 1];
+			int ba = perm[perm[xi + 1] + yi], bb = perm[perm[xi + 1] + yi + 1];
+			float n0 = LerpUnclamped(Grad(aa, xf, yf), Grad(ba, xf - 1f, yf), u);
+			float n1 = LerpUnclamped(Grad(ab, xf, yf - 1f), Grad(bb, xf - 1f, yf - 1f), u);
+			float n = LerpUnclamped(n0, n1, v);
+			return Clamp01(0.5f + n * 0.70710678f);
+		}
+	}
+
+	public static class Random {
+		static System.Random rng = new System.Random(0);
+		static int currentSeed;
+
+		public static int seed {
+			get => currentSeed;
+			set { InitState(value); }
+		}
+		public static void InitState(int s) {
+			currentSeed = s;
+			rng = new System.Random(s);
+		}
+
+		// 0..1 with both ends included.
+		public static float value => rng.Next(0, (1 << 24) + 1) / (float)(1 << 24);
+
+		public static float Range(float min, float max) => min + (max - min) * value;
+		public static int Range(int min, int max) {
+			if (max > min) return rng.Next(min, max);
+			if (max < min) return min - rng.Next(0, min - max);
+			return min;
+		}
+	}
+}
