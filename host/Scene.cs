@@ -208,9 +208,9 @@ public static class Scene {
 		Mode<SurvivalMode2>("Survival 2", modes.transform, 1);
 		Mode<SurvivalMode3>("Survival 3", modes.transform, 2);
 		Mode<MinimalMode>("Minimal", modes.transform, 3);
-		Mode<VisualizerMode>("Visualizer", modes.transform, 4);
-		Mode<CreditsMode>("Credits", modes.transform, 5).locked = false;
-		Mode<MarathonMode>("Marathon", modes.transform, 6);
+		Mode<CreditsMode>("Credits", modes.transform, 4).locked = false;
+		Mode<MarathonMode>("Marathon", modes.transform, 5);
+		Mode<VisualizerMode>("Visualizer", modes.transform, 6);
 		Mode<SpeedMode>("Speed", modes.transform, 7);
 		TutorialMode tutorial = Mode<TutorialMode>("Tutorial", modes.transform, 8);
 		tutorial.titleScreenProps.display = false;
@@ -251,6 +251,8 @@ public static class Scene {
 		r.sharedMaterials = new Material[] { Mat(), Mat() };
 		Add<AudioSource>(go);
 		T gate = Add<T>(go);
+		// A tooth reaches from the wall halfway to the centre: height is a share of the radius.
+		gate.height = 0.5f;
 		go.GetComponent<MeshCollider>().isTrigger = true;
 		EngineLoop.MakePrefab(go);
 		return gate;

@@ -55,7 +55,13 @@ public class GIFCreator : MonoBehaviour {
 	
 	[ContextMenu("Export Now")]
 	void ExportImages () {
-		
+		this.folderName = System.IO.Path.Combine(this.folderRoot, System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
+		System.IO.Directory.CreateDirectory(this.folderName);
+		for (int i = 0; i < this.textures.Count; i++) {
+			this.imageName = System.IO.Path.Combine(this.folderName, i.ToString("0000") + ".png");
+			this.bytes = this.textures[i].EncodeToPNG();
+			System.IO.File.WriteAllBytes(this.imageName, this.bytes);
+		}
 	}
 	
 }

@@ -15,6 +15,7 @@ public class PauseController : MonoBehaviour {
 
 	public void UpdatePauseController () {
 		if (Input.GetKeyDown ("p")) {
+			TogglePaused ();
 		}
 	}
 	

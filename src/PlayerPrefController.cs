@@ -171,6 +171,8 @@ public class SaveData {
 			return survivalMode2Stats;
 		} else if (gameModeName == "Survival 3") {
 			return survivalMode3Stats;
+		} else if (gameModeName == "Minimal") {
+			return minimalModeStats;
 		} else {
 			return new GameModeData();
 		}

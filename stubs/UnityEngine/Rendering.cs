@@ -177,7 +177,7 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Texture {
-		Color[] pixels;
+		Color32[] pixels;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) {
 		}
@@ -185,7 +185,7 @@ namespace UnityEngine {
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) {
 			this.width = width;
 			this.height = height;
-			pixels = new Color[width * height];
+			pixels = new Color32[width * height];
 		}
 
 		public void SetPixel(int x, int y, Color color) {
@@ -212,8 +212,8 @@ namespace UnityEngine {
 				for (int y = height - 1; y >= 0; y--) {
 					z.WriteByte(0);
 					for (int x = 0; x < width; x++) {
-						Color c = pixels[y * width + x];
-						z.Write(new byte[] { Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a) }, 0, 4);
+						Color32 c = pixels[y * width + x];
+						z.Write(new byte[] { c.r, c.g, c.b, c.a }, 0, 4);
 					}
 				}
 			}
@@ -228,10 +228,6 @@ namespace UnityEngine {
 			Chunk(png, "IDAT", raw.ToArray());
 			Chunk(png, "IEND", new byte[0]);
 			return png.ToArray();
-		}
-
-		static byte Byte(float channel) {
-			return (byte)Mathf.RoundToInt(Mathf.Clamp01(channel) * 255f);
 		}
 
 		static void BigEndian(byte[] buffer, int at, uint value) {
