@@ -13,7 +13,7 @@ public static class Play {
 		prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		EngineLoop.Out = TextWriter.Null;
 		EngineLoop.Log.Clear();
-		Scene.Load(new Settings { prefs = prefs, mode = mode, scoreboard = scoreboard, platform = platform });
+		Scene.Load(new Settings { prefs = prefs, mode = mode, scoreboard = scoreboard ?? "http://127.0.0.1:1/", platform = platform });
 		Program.Frames(1);
 		return prefs;
 	}
@@ -26,6 +26,12 @@ public static class Play {
 	/// <summary>The visible text of a named element, or null when it is not on screen.</summary>
 	public static string Text(string name) {
 		return Screen.Texts().Where(t => t.StartsWith(name + ": ")).Select(t => t.Substring(name.Length + 2)).FirstOrDefault();
+	}
+
+	/// <summary>Runs frames until the game is in a state, at most some seconds.</summary>
+	public static void Until(GameStates state, float seconds = 10f) {
+		for (int i = 0; i < seconds * 60 && GameController.inst.gameState != state; i++) Program.Frames(1);
+		Assert.Equal(state, GameController.inst.gameState);
 	}
 
 	public static T Find<T>() where T : Component {

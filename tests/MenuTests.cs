@@ -1,0 +1,58 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests {
+	static TitleScreenMode Title { get { return (TitleScreenMode)GameModeController.inst.titleScreen; } }
+
+	[Fact]
+	public void ModeSelectBrowsesModesAndGoesBackToTheTitle() {
+		Play.Start();
+		Play.Do("press up\nwait 2.2");
+		Assert.Equal(TitleScreenStates.ModeSelectScreen, Title.titleScreenState);
+		Assert.Equal("Survival", Play.Text("name"));
+		Assert.Equal("TOP SCORE: --:--", Play.Text("highScore"));
+		Play.Do("press right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5");
+		Assert.Equal("Marathon", Title.currentGameMode.name);
+		Assert.Equal("Marathon", Play.Text("name"));
+		Play.Do("press left\nwait 2.5");
+		Assert.Equal("Credits", Title.currentGameMode.name);
+		Assert.Null(Play.Text("name"));
+		Assert.Equal("tom", Play.Text("tom"));
+		Play.Do("press left\nwait 2.5\npress down\nwait 2.2");
+		Assert.Equal(TitleScreenStates.TitleScreen, Title.titleScreenState);
+		Assert.Equal("PRESS UP KEY TO BEGIN", Play.Text("pressStart"));
+	}
+
+	[Fact]
+	public void ALockedModeShowsLockedAndDoesNotStart() {
+		Play.Start();
+		Play.Do("press up\nwait 2.2\npress left\nwait 0.5");
+		Assert.Equal("Visualizer", Title.currentGameMode.name);
+		Assert.Equal("LOCKED", Play.Text("name"));
+		Play.Do("press up\nwait 5");
+		Assert.Same(Title, GameModeController.inst.currentGameMode);
+		Assert.Equal(TitleScreenStates.ModeSelectScreen, Title.titleScreenState);
+	}
+
+	[Fact]
+	public void ModeSelectReturnsToTheTitleAfterFifteenSecondsWithoutInput() {
+		Play.Start();
+		Play.Do("press up\nwait 14");
+		Assert.Equal(TitleScreenStates.ModeSelectScreen, Title.titleScreenState);
+		Play.Do("wait 1.5");
+		Assert.Equal(TitleScreenStates.TitleScreen, Title.titleScreenState);
+	}
+
+	[Fact]
+	public void StartingAModeAcceleratesIntoItAndCountsItsTime() {
+		Play.Start();
+		Play.Do("press up\nwait 2.2\npress up\nwait 1");
+		Assert.Equal(TitleScreenStates.EnteringGameMode, Title.titleScreenState);
+		Assert.True(Player.inst.speed > 0f);
+		Play.Do("wait 1");
+		Assert.Equal("Survival 1", GameModeController.inst.currentGameMode.name);
+		Assert.Equal(GameStates.Playing, GameController.inst.gameState);
+		Assert.NotNull(Play.Text("gameTime"));
+		Assert.NotEqual("00:00", Play.Text("gameTime"));
+	}
+}
