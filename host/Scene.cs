@@ -162,6 +162,9 @@ public static class Scene {
 		game.tunnelRenderer = game.tunnel.tunnelRenderer = Renderable<TunnelRenderer>(tunnelObject, 2);
 		TunnelVisuals visuals = game.tunnelVisuals = game.tunnel.tunnelVisuals = Add<TunnelVisuals>(tunnelObject);
 		visuals.lineMaterial.materialID = 1;
+		GameObject analyser = Obj("Audio Analyser");
+		visuals.audioAnalyser = Add<AudioAnalyser>(analyser);
+		visuals.audioAnalyser.sound = Clips("soundtrack")[0];
 		GameObject cap = Obj("Tunnel Cap");
 		visuals.tunnelCapPrefab = Renderable<PathPolyFace>(cap);
 		EngineLoop.MakePrefab(cap);
