@@ -22,7 +22,7 @@ public static class Program {
 			}
 		}
 		Scene.Load(settings);
-		Screen screen = new Screen();
+		ScreenText screen = new ScreenText();
 		Frames(1);
 		screen.Print(Console.Out);
 		string line;
@@ -92,7 +92,7 @@ public static class Program {
 }
 
 /// <summary>What the screen shows: every visible text (active, alpha at least 0.5) with its object's name, and the GUI labels.</summary>
-public class Screen {
+public class ScreenText {
 	string last = "", lastLabels = "";
 
 	public static List<string> Texts() {

@@ -25,7 +25,7 @@ public static class Play {
 
 	/// <summary>The visible text of a named element, or null when it is not on screen.</summary>
 	public static string Text(string name) {
-		return Screen.Texts().Where(t => t.StartsWith(name + ": ")).Select(t => t.Substring(name.Length + 2)).FirstOrDefault();
+		return ScreenText.Texts().Where(t => t.StartsWith(name + ": ")).Select(t => t.Substring(name.Length + 2)).FirstOrDefault();
 	}
 
 	/// <summary>Runs frames until the game is in a state, at most some seconds.</summary>

@@ -64,6 +64,7 @@ namespace UnityEngine {
 		/// <summary>Registers a scene under its name and loads it at once.</summary>
 		public static void LoadScene(string sceneName, Action build) {
 			scenes[sceneName] = build;
+			QuitRequested = false;
 			Load(sceneName);
 		}
 
