@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -49,10 +48,7 @@ public class SaveTests {
 				scoreboard.StandardError.ReadLine();
 				Play.Start(mode: "Survival 1", scoreboard: "http://127.0.0.1:" + port + "/");
 				Play.Until(GameStates.GameOver);
-				for (int i = 0; i < 200 && !EngineLoop.Log.Exists(l => l == "POSTED!" || l.StartsWith("There was an error")); i++) {
-					Thread.Sleep(10);
-					Program.Frames(1);
-				}
+				Play.UntilLogged("POSTED!", "There was an error");
 				return string.Join("\n", EngineLoop.Log);
 			} finally {
 				scoreboard.Kill();
