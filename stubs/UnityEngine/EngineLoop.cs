@@ -51,9 +51,11 @@ namespace UnityEngine {
 			else Input.mouseHeld.Remove(0);
 		}
 
+		/// <summary>As on a handheld, the first touch also moves the mouse position.</summary>
 		public static void Touches(params Vector2[] positions) {
 			Input.touchesHeld.Clear();
 			Input.touchesHeld.AddRange(positions);
+			if (positions.Length > 0) Input.mousePosition = positions[0];
 		}
 
 		internal static void Output(string line) {
