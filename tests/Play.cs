@@ -34,14 +34,6 @@ public static class Play {
 		Assert.Equal(state, GameController.inst.gameState);
 	}
 
-	/// <summary>Runs frames, waiting a little real time between them, until a log line starts with the text (the upload is real HTTP).</summary>
-	public static void UntilLogged(params string[] starts) {
-		for (int i = 0; i < 300 && !EngineLoop.Log.Exists(l => starts.Any(l.StartsWith)); i++) {
-			System.Threading.Thread.Sleep(10);
-			Program.Frames(1);
-		}
-	}
-
 	public static T Find<T>() where T : Component {
 		return UnityEngine.Object.FindObjectsOfType<T>().First();
 	}

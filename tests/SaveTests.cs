@@ -48,7 +48,6 @@ public class SaveTests {
 				scoreboard.StandardError.ReadLine();
 				Play.Start(mode: "Survival 1", scoreboard: "http://127.0.0.1:" + port + "/");
 				Play.Until(GameStates.GameOver);
-				Play.UntilLogged("POSTED!", "There was an error");
 				return string.Join("\n", EngineLoop.Log);
 			} finally {
 				scoreboard.Kill();

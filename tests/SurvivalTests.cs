@@ -21,7 +21,6 @@ public class SurvivalTests {
 		Assert.Equal(score, saved.highScore);
 		Assert.Contains("\"highScore\":" + score.ToString(System.Globalization.CultureInfo.InvariantCulture), File.ReadAllText(prefs));
 		Assert.Contains("Stat submitted: Survival1Time = 1", EngineLoop.Log);
-		Play.UntilLogged("There was an error posting the high score");
 		Assert.Contains(EngineLoop.Log, l => l.StartsWith("There was an error posting the high score"));
 	}
 

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: WWW and WWWForm, a real HTTP POST of a url-encoded form.
+// Stand-in for the Unity engine: WWW and WWWForm, a real HTTP POST of a url-encoded form. The answer is
+// awaited when the game first checks for it, so a run does not depend on the machine's speed.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -15,29 +16,29 @@ namespace UnityEngine {
 
 	public class WWW {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		readonly Task<string> request;
-		public string url { get; private set; }
+		readonly Task request;
 		public string error { get; private set; }
 
 		public WWW(string url, WWWForm form) {
-			this.url = url;
 			request = Post(url, form);
 		}
 
-		async Task<string> Post(string url, WWWForm form) {
+		async Task Post(string url, WWWForm form) {
 			try {
 				using (HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields))) {
-					string body = await response.Content.ReadAsStringAsync();
 					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-					return body;
 				}
 			} catch (Exception e) {
 				error = e.InnerException != null ? e.InnerException.Message : e.Message;
-				return "";
 			}
 		}
 
-		public bool isDone { get { return request.IsCompleted; } }
-		public string text { get { return isDone ? request.Result : ""; } }
+		/// <summary>The first check waits for the answer (at most the 10 s timeout), so runs repeat frame for frame.</summary>
+		public bool isDone {
+			get {
+				request.Wait();
+				return true;
+			}
+		}
 	}
 }
