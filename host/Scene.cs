@@ -78,7 +78,7 @@ public static class Scene {
 	}
 
 	/// <summary>Gives a panel its elements: a child object for each text, image, mesh, button and object field left empty.</summary>
-	static T Panel<T>(string name, Transform parent) where T : Component {
+	public static T Panel<T>(string name, Transform parent) where T : Component {
 		T panel = Add<T>(Obj(name, parent));
 		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public)) {
 			if (f.GetValue(panel) != null) continue;
@@ -244,7 +244,21 @@ public static class Scene {
 		danger.effectsCamera = Add<Camera>(Obj("Effects Camera"));
 		danger.RGBFilter = cameraController.chromaticAbberation = Renderable<RGBEffect>(Obj("RGB Filter", gui.transform));
 
-		Add<PerformanceController>(main);
+		PerformanceController performance = Add<PerformanceController>(main);
+		performance.qualitySettingFastest = Quality(0);
+		performance.qualitySettingFast = Quality(1);
+		performance.qualitySetting = performance.qualitySettingGood = Quality(2);
+		performance.qualitySettingGreat = Quality(3);
+		performance.qualitySettingBest = Quality(4);
+	}
+
+	/// <summary>A quality level: each effect one step up from the level below, up to its best.</summary>
+	static PerformanceController.QualitySettingProps Quality(int level) {
+		return new PerformanceController.QualitySettingProps {
+			qualitySetting = level, tunnelQuality = 3 + level, tunnelLength = 6 + level,
+			enableBloom = (BloomEffectQualitySettings)Mathf.Min(level, 2), enableBlur = (BlurEffectQualitySettings)Mathf.Min(level, 3),
+			enableCRTEffect = (CRTEffectQualitySettings)Mathf.Min(level, 1), enableChromaticAbberation = (AbberationEffectQualitySettings)Mathf.Min(level, 2)
+		};
 	}
 
 	static T Gate<T>(string name) where T : Gate {
