@@ -124,7 +124,7 @@ public class EffectsAndComponentsTests {
 		TypedText typed = Add<TypedText>(typeof(TextMesh));
 		typed.TypeText("HI");
 		TextPulse pulse = Add<TextPulse>(typeof(TextMesh));
-		pulse.gradient.SetKeys(new[] { new GradientColorKey(Color.black, 0f), new GradientColorKey(Color.white, 1f) }, new[] { new GradientAlphaKey(1f, 0f) });
+		pulse.gradient.colorKeys = new[] { new GradientColorKey(Color.black, 0f), new GradientColorKey(Color.white, 1f) };
 		FPSRenderer fps = Add<FPSRenderer>();
 		new GameObject("gc").AddComponent("GarbageCollectManager");
 		int collections = GC.CollectionCount(2);

@@ -107,11 +107,6 @@ namespace UnityEngine {
 		public GradientColorKey[] colorKeys { get => (GradientColorKey[])ck.Clone(); set => ck = Sorted(value, k => k.time); }
 		public GradientAlphaKey[] alphaKeys { get => (GradientAlphaKey[])ak.Clone(); set => ak = Sorted(value, k => k.time); }
 
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) {
-			this.colorKeys = colorKeys;
-			this.alphaKeys = alphaKeys;
-		}
-
 		static T[] Sorted<T>(T[] a, Func<T, float> time) {
 			var l = new List<T>(a ?? new T[0]);
 			l.Sort((p, q) => time(p).CompareTo(time(q)));

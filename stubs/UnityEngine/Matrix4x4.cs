@@ -55,38 +55,8 @@ namespace UnityEngine {
 				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
 		}
 
-		// Full projective transform, divided by w.
-		public Vector3 MultiplyPoint(Vector3 p) {
-			Vector4 r = this * new Vector4(p.x, p.y, p.z, 1f);
-			float iw = 1f / r.w;
-			return new Vector3(r.x * iw, r.y * iw, r.z * iw);
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 p) {
-			return new Vector3(
-				m00 * p.x + m01 * p.y + m02 * p.z + m03,
-				m10 * p.x + m11 * p.y + m12 * p.z + m13,
-				m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v) {
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
 
 		public static Matrix4x4 Scale(Vector3 s) => new Matrix4x4 { m00 = s.x, m11 = s.y, m22 = s.z, m33 = 1 };
-
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
-			Vector3 c0 = q * new Vector3(s.x, 0, 0), c1 = q * new Vector3(0, s.y, 0), c2 = q * new Vector3(0, 0, s.z);
-			return new Matrix4x4 {
-				m00 = c0.x, m10 = c0.y, m20 = c0.z,
-				m01 = c1.x, m11 = c1.y, m21 = c1.z,
-				m02 = c2.x, m12 = c2.y, m22 = c2.z,
-				m03 = pos.x, m13 = pos.y, m23 = pos.z, m33 = 1
-			};
-		}
 
 		// OpenGL-style projection: fov is the vertical angle in degrees.
 		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar) {

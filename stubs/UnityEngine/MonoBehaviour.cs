@@ -23,10 +23,6 @@ namespace UnityEngine {
 			EngineLoop.StopCoroutines(this, co => co.routine == routine);
 		}
 
-		public void StopAllCoroutines() {
-			EngineLoop.StopCoroutines(this, co => true);
-		}
-
 		public void Invoke(string methodName, float time) {
 			EngineLoop.invokes.Add(new EngineLoop.TimedCall { owner = this, methodName = methodName, at = Time.time + time, repeat = -1f });
 		}
@@ -43,9 +39,6 @@ namespace UnityEngine {
 			EngineLoop.invokes.RemoveAll(call => call.owner == this && call.methodName == methodName);
 		}
 
-		public bool IsInvoking(string methodName) {
-			return EngineLoop.invokes.Exists(call => call.owner == this && call.methodName == methodName);
-		}
 	}
 
 	public class YieldInstruction {

@@ -167,7 +167,6 @@ namespace UnityEngine {
 
 	public class Rigidbody : Component {
 		public bool isKinematic;
-		public bool useGravity = true;
 	}
 
 	public struct RaycastHit {

@@ -149,7 +149,6 @@ namespace UnityEngine {
 	}
 
 	public class LineRenderer : Renderer {
-		public bool useWorldSpace = true;
 		public Vector3[] positions = new Vector3[0];
 		public float startWidth, endWidth;
 
