@@ -14,6 +14,7 @@ public class MenuTests {
 		Play.Do("press right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5");
 		Assert.Equal("Marathon", Title.currentGameMode.name);
 		Assert.Equal("Marathon", Play.Text("name"));
+		Assert.Equal(Title.currentGameMode.titleScreenProps.backgroundColor, CameraController.inst.camera.backgroundColor);
 		Play.Do("press left\nwait 2.5");
 		Assert.Equal("Credits", Title.currentGameMode.name);
 		Assert.Null(Play.Text("name"));
@@ -46,7 +47,14 @@ public class MenuTests {
 	[Fact]
 	public void StartingAModeAcceleratesIntoItAndCountsItsTime() {
 		Play.Start();
-		Play.Do("press up\nwait 2.2\npress up\nwait 1");
+		Camera camera = CameraController.inst.camera;
+		Assert.Equal(-100f, camera.transform.position.z, 3);
+		float pulledBack = camera.fieldOfView;
+		Play.Do("press up\nwait 2.2");
+		Assert.Equal(0f, camera.transform.position.z, 3);
+		Assert.Equal(95f, camera.fieldOfView, 2);
+		Assert.True(pulledBack < 30f);
+		Play.Do("press up\nwait 1");
 		Assert.Equal(TitleScreenStates.EnteringGameMode, Title.titleScreenState);
 		Assert.True(Player.inst.speed > 0f);
 		Play.Do("wait 1");
@@ -54,5 +62,6 @@ public class MenuTests {
 		Assert.Equal(GameStates.Playing, GameController.inst.gameState);
 		Assert.NotNull(Play.Text("gameTime"));
 		Assert.NotEqual("00:00", Play.Text("gameTime"));
+		Assert.InRange(Vector3.Distance(Player.inst.cameraPos, camera.transform.position), 0f, 1f);
 	}
 }
