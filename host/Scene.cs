@@ -10,7 +10,7 @@ using Random = UnityEngine.Random;
 
 public class Settings {
 	public string prefs = "playerprefs.txt";
-	public string scoreboard;
+	public string scoreboard = "http://127.0.0.1:8765/";
 	public int seed;
 	public string mode;
 	public bool gif;
@@ -117,7 +117,7 @@ public static class Scene {
 		// Controllers, in the order their Awake and Start need each other.
 		GameObject main = Obj("Main");
 		PlayerPrefController prefs = Add<PlayerPrefController>(main);
-		if (settings.scoreboard != null) prefs.scoreboardURL = settings.scoreboard;
+		prefs.scoreboardURL = settings.scoreboard;
 		Add<InputController>(main);
 		Add<TimeController>(main);
 		Add<AudioController>(main);
