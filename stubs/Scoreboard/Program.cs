@@ -36,7 +36,7 @@ return 0;
 
 static void Handle(HttpListenerContext context, string key, string dataFile) {
 	string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-	Dictionary<string, string> form = ReadForm(context.Request.ContentType ?? "", body);
+	Dictionary<string, string> form = ReadForm(body);
 	form.TryGetValue("hash", out string hash);
 	form.TryGetValue("jsonData", out string json);
 	string expected = Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes((json ?? "") + key)));
@@ -61,23 +61,12 @@ static void Answer(HttpListenerContext context, int status, string text) {
 	context.Response.Close();
 }
 
-// Form fields from a url-encoded body, or from a multipart one (each part: headers, blank line, value).
-static Dictionary<string, string> ReadForm(string contentType, string body) {
+// Form fields from a url-encoded body, as the game's WWWForm posts them.
+static Dictionary<string, string> ReadForm(string body) {
 	Dictionary<string, string> form = new Dictionary<string, string>();
-	int b = contentType.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
-	if (contentType.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase) && b >= 0) {
-		string boundary = "--" + contentType.Substring(b + 9).Split(';')[0].Trim('"', ' ');
-		foreach (string part in body.Split(boundary)) {
-			int headersEnd = part.IndexOf("\r\n\r\n"), n = part.IndexOf("name=\"");
-			if (headersEnd < 0 || n < 0 || n > headersEnd) continue;
-			string name = part.Substring(n + 6, part.IndexOf('"', n + 6) - n - 6), value = part.Substring(headersEnd + 4);
-			form[name] = value.EndsWith("\r\n") ? value.Substring(0, value.Length - 2) : value;
-		}
-	} else {
-		foreach (string pair in body.Split('&')) {
-			int eq = pair.IndexOf('=');
-			if (eq > 0) form[WebUtility.UrlDecode(pair.Substring(0, eq))] = WebUtility.UrlDecode(pair.Substring(eq + 1));
-		}
+	foreach (string pair in body.Split('&')) {
+		int eq = pair.IndexOf('=');
+		if (eq > 0) form[WebUtility.UrlDecode(pair.Substring(0, eq))] = WebUtility.UrlDecode(pair.Substring(eq + 1));
 	}
 	return form;
 }
