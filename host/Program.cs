@@ -70,6 +70,8 @@ public static class Program {
 				Seconds(Number(words[1]));
 				return true;
 			case "click" when words.Length == 3:
+				EngineLoop.Mouse(Number(words[1]), Number(words[2]), false);
+				Frames(1);
 				EngineLoop.Mouse(Number(words[1]), Number(words[2]), true);
 				Frames(1);
 				EngineLoop.Mouse(Number(words[1]), Number(words[2]), false);

@@ -20,15 +20,19 @@ public class Settings {
 public static class Scene {
 	public const string Name = "_Game";
 
-	/// <summary>Where the GUI buttons sit, in the GUI camera's units (x -8.9 to 8.9, y -5 to 5).</summary>
+	/// <summary>The GUI camera's orthographic size: it sees the tunnel cap (path distance 8) where the main camera, at the
+	/// origin with a field of view of 95, draws it in mode select.</summary>
+	public static readonly float GUISize = 8f * Mathf.Tan(95f * 0.5f * Mathf.Deg2Rad);
+
+	/// <summary>Where the GUI buttons sit, at an orthographic size of 5 (x -8.9 to 8.9, y -5 to 5); Panel scales them to GUISize.</summary>
 	public static readonly Dictionary<string, Vector3> ButtonPositions = new Dictionary<string, Vector3> {
 		{ "tryAgainButton", new Vector3(4f, -3f, 1f) },
 		{ "modeMenuButton", new Vector3(-4f, -3f, 1f) },
 		{ "statsButton", new Vector3(0f, -3f, 1f) },
 		{ "pauseButtonExpandTrigger", new Vector3(8f, 4.2f, 1f) },
 		{ "pauseButton", new Vector3(8f, 4.2f, 1f) },
-		{ "leftButton", new Vector3(-7f, 0f, 1f) },
-		{ "rightButton", new Vector3(7f, 0f, 1f) },
+		{ "leftButton", new Vector3(-7f, -4f, 1f) },
+		{ "rightButton", new Vector3(7f, -4f, 1f) },
 	};
 
 	public static void Load(Settings settings) {
@@ -92,7 +96,7 @@ public static class Scene {
 			} else if (f.FieldType == typeof(GUIMeshObject)) {
 				element = Renderable<GUIMeshObject>(go);
 			} else if (f.FieldType == typeof(GUIButtonObject)) {
-				Add<BoxCollider>(go).size = new Vector3(2f, 1f, 0.1f);
+				Add<BoxCollider>(go).size = new Vector3(2f, 1f, 0.1f) * (GUISize / 5f);
 				element = Renderable<GUIButtonObject>(go);
 			} else if (f.FieldType == typeof(GameObject)) {
 				element = go;
@@ -100,7 +104,7 @@ public static class Scene {
 				UnityEngine.Object.DestroyImmediate(go);
 				continue;
 			}
-			go.transform.localPosition = ButtonPositions.TryGetValue(f.Name, out Vector3 at) ? at : new Vector3(0f, 0f, 1f);
+			go.transform.localPosition = (ButtonPositions.TryGetValue(f.Name, out Vector3 at) ? at : new Vector3(0f, 0f, 1f)) * (GUISize / 5f);
 			f.SetValue(panel, element);
 		}
 		return panel;
@@ -151,6 +155,7 @@ public static class Scene {
 		GameObject guiCameraObject = Obj("GUICamera");
 		Camera guiCamera = Add<Camera>(guiCameraObject);
 		guiCamera.orthographic = true;
+		guiCamera.orthographicSize = GUISize;
 		Add<ButtonController>(guiCameraObject);
 
 		// The world: path, shape, tunnel, gates, player.

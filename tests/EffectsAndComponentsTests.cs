@@ -289,7 +289,7 @@ public class EffectsAndComponentsTests {
 		Assert.Equal(0f, listener.volume);
 		bool left = false;
 		VirtualRotateButtons.inst.leftButton.OnButtonDown += () => left = true;
-		Play.Do("click 136 360");
+		Play.Do("click 136 72");
 		Assert.True(left);
 		NoErrors();
 	}

@@ -36,6 +36,18 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void ModeSelectTurnsByTheSidePressedAndStartsByAPressOnTheShape() {
+		Play.Start();
+		Play.Do("click 640 360\nwait 2.2\nclick 20 360\nwait 0.5");
+		Assert.Equal("Visualizer", Title.currentGameMode.name);
+		Play.Do("click 1260 360\nwait 0.5\nclick 1260 360\nwait 0.5");
+		Assert.Equal("Survival 2", Title.currentGameMode.name);
+		Assert.Equal(TitleScreenStates.ModeSelectScreen, Title.titleScreenState);
+		Play.Do("click 640 360\nwait 2");
+		Assert.Equal("Survival 2", GameModeController.inst.currentGameMode.name);
+	}
+
+	[Fact]
 	public void ModeSelectReturnsToTheTitleAfterFifteenSecondsWithoutInput() {
 		Play.Start();
 		Play.Do("press up\nwait 14");
