@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -23,15 +22,11 @@ if (port == null || key == null || !int.TryParse(port, out _) || args.Length % 2
 HttpListener listener = new HttpListener();
 listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 listener.Start();
-// Ctrl+C, a hang-up or a kill stop the listener; the loop below then ends and the program exits normally.
-PosixSignalRegistration[] signals = Array.ConvertAll(new[] { PosixSignal.SIGINT, PosixSignal.SIGTERM, PosixSignal.SIGHUP },
-	signal => PosixSignalRegistration.Create(signal, context => { context.Cancel = true; listener.Stop(); }));
 Console.Error.WriteLine("scoreboard listening on http://127.0.0.1:" + port + "/, saving to " + dataFile);
 while (listener.IsListening) {
 	try { Handle(listener.GetContext(), key, dataFile); }
 	catch (Exception e) { if (listener.IsListening) Console.Error.WriteLine("request failed: " + e.Message); }
 }
-GC.KeepAlive(signals);
 return 0;
 
 static void Handle(HttpListenerContext context, string key, string dataFile) {
