@@ -273,8 +273,6 @@ public static class Scene {
 		r.sharedMaterials = new Material[] { Mat(), Mat() };
 		Add<AudioSource>(go);
 		T gate = Add<T>(go);
-		// A tooth reaches from the wall halfway to the centre: height is a share of the radius.
-		gate.height = 0.5f;
 		go.GetComponent<MeshCollider>().isTrigger = true;
 		EngineLoop.MakePrefab(go);
 		return gate;

@@ -22,7 +22,11 @@ public class AudioController : MonoBehaviour {
 		// Seeds the restore value so an unmute before any mute returns to the inspector volume.
 		savedMasterVolume = masterVolume;
 		
-		SetMute(muted);
+		// SetMute returns early when the state already matches, so a source muted in the
+		// inspector zeroes the volume here.
+		if (muted) {
+			SetMasterVolume(0.0f);
+		}
 	}
 	
 	void Update() {
@@ -74,11 +78,11 @@ public class AudioController : MonoBehaviour {
 		available.Play();
 		
 		// Sources started while muted are also muted individually, in addition to the zero
-		// listener volume.
+		// listener volume; a reused source started after unmuting plays again.
 		if (muted) {
 			available.mute = true;
 		} else {
-		
+			available.mute = false;
 		}
 		
 		return available;

@@ -88,7 +88,7 @@ public static class FloatExtensions {
 	}
 
 	public static float VolumeFromRadius(float radius) {
-		return Mathf.PI * Mathf.Pow(radius,3);
+		return 4f / 3f * Mathf.PI * Mathf.Pow(radius,3);
 	}
 
 	public static int FloorToInt(float x) {

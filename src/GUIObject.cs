@@ -44,10 +44,11 @@ public class GUIObject : MonoBehaviour
     {
         if (colorTweening)
         {
-            if (colorTweenTimer < colorTweenTime)
+            // A zero-length tween still runs once, so its target is set and the tween ends.
+            if (colorTweenTimer <= colorTweenTime)
             {
 
-                colorTweenTimer += timeScaleIndependant ? Time.deltaTime : TimeController.inst.realDeltaTime;
+                colorTweenTimer += timeScaleIndependant ? TimeController.inst.realDeltaTime : Time.deltaTime;
                 // Progress is timer divided by time. For example, 0.2 s into a 0.4 s tween gives
                 // the colour halfway between start and target.
                 SetColor(Color.Lerp(lastTargetColor, targetColor, colorTweenTimer / colorTweenTime));
@@ -71,7 +72,7 @@ public class GUIObject : MonoBehaviour
         }
         if (pulsing)
         {
-            pulseTimer += timeScaleIndependant ? Time.deltaTime : TimeController.inst.realDeltaTime * pulseSpeed;
+            pulseTimer += (timeScaleIndependant ? TimeController.inst.realDeltaTime : Time.deltaTime) * pulseSpeed;
             // Alpha follows 0.5 + 0.5·cos(π·t). It is opaque white at t=0, transparent at t=1, and
             // white again at t=2. RGB always stays white.
             SetColor(Color.Lerp(new Color(1, 1, 1, 0), Color.white, 0.5f + 0.5f * Mathf.Cos(pulseTimer * Mathf.PI)));

@@ -178,6 +178,7 @@ public class GameMode : MonoBehaviour
 
 		if(didWin)
 		{
+			gameModeStats.gameCompleted = true;
 			gameModeStats.timesCompleted++;
 			gameModeStats.sessionTimesCompleted++;
 			GameController.inst.sessionTimesCompleted++;
@@ -229,7 +230,7 @@ public class GameMode : MonoBehaviour
        		soundtrackSource = AudioController.inst.PlaySound(soundProps.gameOver[UnityEngine.Random.Range(0, soundProps.gameOver.Length)], true, 1f, 1f);
         }
 		
-		GameController.inst.EndGame(false);
+		GameController.inst.EndGame(didWin);
 	}
 
 	//Set the gamemode to active or not; handle events

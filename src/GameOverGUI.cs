@@ -91,8 +91,8 @@ public class GameOverGUI : GUIModeProperties {
 		extraText.SetActive(false);
 		modeUnlockText.SetActive(true);
 		modeUnlockText.SetText("UNLOCKED " + gameModeName);
-		survival2UnlockIcon.SetActive(true);
-		survival3UnlockIcon.SetActive(true);
+		survival2UnlockIcon.SetActive(gameModeName == "Survival 2");
+		survival3UnlockIcon.SetActive(gameModeName == "Survival 3");
 	}
 
 	public void OnModeMenuDown() {

@@ -25,7 +25,7 @@ public class Gate : MonoBehaviour {
 
 	public float gateDepth = 0.8f;
 
-	public float height = 5f;
+	public float height = 0.5f;
 	private float difficulty;
 	public List< int > validGateTeethIndexes;
 	private Gate previousGate;
@@ -344,7 +344,9 @@ public class Gate : MonoBehaviour {
 	/// Because the quads share no vertices, normals stay per face.
 	/// </summary>
 	public virtual void CreateGateMesh () {
-		// A fresh mesh per call. sharedMesh then returns that same instance for editing.
+		// A fresh mesh per call, and the last call's is destroyed. sharedMesh then returns that
+		// same instance for editing.
+		Destroy(this.mesh);
 		this.meshFilter.mesh = new Mesh();
 		this.mesh = this.meshFilter.sharedMesh;
 		List< Vector3 > verts = new List< Vector3 >();

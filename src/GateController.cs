@@ -234,29 +234,26 @@ public class GateController : MonoBehaviour
 				}
 				
 				//SPAWN FROM INACTIVE SHAPES (IF AVAILABLE)
-				if (inactiveGates.Count > 0) {
-						// Pooled gates are reused first. The pool is not split by type, so a
-						// recycled enemy gate can come back where a boost prefab was asked for.
-						// The boost branch below checks the actual type, not the prefab.
-						newGate = inactiveGates [0];
-						
+				// Pooled gates of the prefab's type are reused first, so a recycled enemy gate
+				// never comes back where a boost prefab was asked for.
+				newGate = inactiveGates.Find (gate => gate.GetType () == gatePrefab.GetType ());
+				if (newGate != null) {
 						//ACTIVATE GAMEOBJECT
 						newGate.gameObject.SetActive (true);
 
 						//REMOVE FROM INACTIVE LIST
-						inactiveGates.RemoveAt (0);
+						inactiveGates.Remove (newGate);
 				} else {
 						//INSTANTIATE NEW OBJECT
 						newGate = Instantiate (gatePrefab, Vector3.zero, Quaternion.identity) as Gate;
 						newGate.transform.parent = myTransform;
-						
-						//IF NEW CURRENT GATE
-						if (totalSpawnedGates == 0) {
-								// Only a freshly instantiated first gate becomes current here.
-								// Otherwise the current gate advances when a gate is passed.
-								SetCurrentGate (newGate);
-						}
-						
+				}
+				
+				//IF NEW CURRENT GATE
+				if (activeGates.Count == 0) {
+						// A gate spawned with none ahead becomes current, pooled or new.
+						// Otherwise the current gate advances when a gate is passed.
+						SetCurrentGate (newGate);
 				}
 				
 				//SET PREVIOUS GATE
@@ -282,13 +279,7 @@ public class GateController : MonoBehaviour
 				}
 				
 				//ADD TO ACTIVE LIST
-				activeGates.Add (newGate);
-				
-				// Unlike SpawnedGate, this path does not raise OnSpawnGate.
-				totalSpawnedGates ++;
-				shapeSpawnedGates ++;
-				
-				ShapeController.inst.SpawnedGate ();
+				SpawnedGate (newGate);
 
 				return newGate;			
 		}
@@ -297,24 +288,22 @@ public class GateController : MonoBehaviour
 		public Gate SpawnGate (float spawnDistance, Gate gatePrefab, bool[] gateTeeth)
 		{	
 				//SPAWN FROM INACTIVE SHAPES (IF AVAILABLE)
-				if (inactiveGates.Count > 0) {
-						newGate = inactiveGates [0];
-						
+				newGate = inactiveGates.Find (gate => gate.GetType () == gatePrefab.GetType ());
+				if (newGate != null) {
 						//ACTIVATE GAMEOBJECT
 						newGate.gameObject.SetActive (true);
 
 						//REMOVE FROM INACTIVE LIST
-						inactiveGates.RemoveAt (0);
+						inactiveGates.Remove (newGate);
 				} else {
 						//INSTANTIATE NEW OBJECT
 						newGate = Instantiate (gatePrefab, Vector3.zero, Quaternion.identity) as Gate;
 						newGate.transform.parent = myTransform;
-						
-						//IF NEW CURRENT GATE
-						if (totalSpawnedGates == 0) {
-								SetCurrentGate (newGate);
-						}
-						
+				}
+				
+				//IF NEW CURRENT GATE
+				if (activeGates.Count == 0) {
+						SetCurrentGate (newGate);
 				}
 				
 				//SET PREVIOUS GATE
@@ -345,24 +334,22 @@ public class GateController : MonoBehaviour
 		public Gate SpawnGate (float spawnDistance, Gate gatePrefab, int[] gateTeethIndexes)
 		{	
 				//SPAWN FROM INACTIVE SHAPES (IF AVAILABLE)
-				if (inactiveGates.Count > 0) {
-						newGate = inactiveGates [0];
-						
+				newGate = inactiveGates.Find (gate => gate.GetType () == gatePrefab.GetType ());
+				if (newGate != null) {
 						//ACTIVATE GAMEOBJECT
 						newGate.gameObject.SetActive (true);
 
 						//REMOVE FROM INACTIVE LIST
-						inactiveGates.RemoveAt (0);
+						inactiveGates.Remove (newGate);
 				} else {
 						//INSTANTIATE NEW OBJECT
 						newGate = Instantiate (gatePrefab, Vector3.zero, Quaternion.identity) as Gate;
 						newGate.transform.parent = myTransform;
-						
-						//IF NEW CURRENT GATE
-						if (totalSpawnedGates == 0) {
-								SetCurrentGate (newGate);
-						}
-						
+				}
+				
+				//IF NEW CURRENT GATE
+				if (activeGates.Count == 0) {
+						SetCurrentGate (newGate);
 				}
 				
 				//SET PREVIOUS GATE

@@ -105,6 +105,11 @@ public class InputController : MonoBehaviour
 				}
 		}
 		
+		private void OnDestroy ()
+		{
+				InControl.InputManager.OnActiveDeviceChanged -= ActiveInputDeviceChanged;
+		}
+		
 		//UPDATE : DETECT INPUT
 		private void Update ()
 		{
@@ -429,7 +434,7 @@ public class InputController : MonoBehaviour
 				) {
 						LeftButtonPressed ();
 						// The left press vibrates the left motor at full strength and the right
-						// press vibrates the right motor.
+						// press vibrates the right motor, until the button is released.
 						InControl.InputManager.ActiveDevice.Vibrate (1.0f, 0.0f);
 				}
 			
@@ -438,6 +443,7 @@ public class InputController : MonoBehaviour
 						InControl.InputManager.ActiveDevice.DPadLeft.WasReleased
 				) {						
 						LeftButtonReleased ();
+						InControl.InputManager.ActiveDevice.Vibrate (0.0f, 0.0f);
 				}
 			
 				//INCONTROL INPUT - RIGHT BUTTON
@@ -454,6 +460,7 @@ public class InputController : MonoBehaviour
 						InControl.InputManager.ActiveDevice.DPadRight.WasReleased
 				) {						
 						RightButtonReleased ();
+						InControl.InputManager.ActiveDevice.Vibrate (0.0f, 0.0f);
 				}
 			
 				//INCONTROL INPUT - ENTER BUTTON

@@ -22,9 +22,9 @@ public class MarathonMode : GameMode
         name = "Marathon";
 		titleScreenProps.name = "Marathon";
 		titleScreenProps.description = "Travel 1000M against the clock";
-		// Color takes 0 to 1 channels, so values above 1 fall outside that range.
-		titleScreenProps.shapeColor = new Color(42, 235, 91, 1);
-		titleScreenProps.backgroundColor = new Color(0, 14, 80, 1);
+		// Color32 takes 0 to 255 channels.
+		titleScreenProps.shapeColor = new Color32(42, 235, 91, 255);
+		titleScreenProps.backgroundColor = new Color32(0, 14, 80, 255);
 		playerProps.speed = 34;
         playerProps.acceleration = 0;
         playerProps.playerState = PlayerStates.Playing;

@@ -57,7 +57,7 @@ public class ModeSelectGUI : GUIModeProperties {
 		}
 		else {
 			name.SetText(gameMode.titleScreenProps.name);
-			description.SetText(string.Empty);
+			description.SetText(gameMode.titleScreenProps.description);
 			highScore.SetText("TOP SCORE: " + gameMode.GetFormattedHighScore());
 			lockIcon.TweenOpacity(0.0f, 0.1f);
 		}

@@ -54,10 +54,9 @@ public class PathPolyLine : PathPoly
 			v = ( faceSegment + 1f ) * ( faceSegment / numFaces );
 			uvBottomLeft = new Vector2 ( u , 0 );
 			uvBottomRight = new Vector2 ( v , 0 );
-			// Top-right takes u and top-left takes v, so the top edge is mirrored against the
-			// bottom.
-			uvTopRight = new Vector2 ( u , 1 );
-			uvTopLeft = new Vector2 ( v , 1 );
+			// The top edge takes u and v at the same ends as the bottom edge.
+			uvTopRight = new Vector2 ( v , 1 );
+			uvTopLeft = new Vector2 ( u , 1 );
 			angleA = segmentArcLength * faceSegment;
 			angleB = segmentArcLength * faceSegment + segmentArcLength;
 

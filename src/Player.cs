@@ -289,14 +289,14 @@ public class Player : MonoBehaviour {
 		}
 
 		// Check if the player keeps pressing the left rotate button while rotating left
-		if(currentDirection==Directions.Left && (Input.GetMouseButtonDown(0) && Input.mousePosition.x < Screen.width/2 || Input.GetKey(KeyCode.LeftArrow)) ){
+		if(currentDirection==Directions.Left && (Input.GetMouseButton(0) && Input.mousePosition.x < Screen.width/2 || Input.GetKey(KeyCode.LeftArrow)) ){
 
 			// Update the boost value
 			rotationBoost = rotationBoost + Time.deltaTime * 60f;
 			rotateSpeed = rotateSpeed + Time.deltaTime * 2.2f;
 
 		// See if the player keeps pressing the right rotate button while rotating right
-		}else if(currentDirection==Directions.Right && (Input.GetMouseButtonDown(0) && Input.mousePosition.x > Screen.width/2 || Input.GetKey(KeyCode.RightArrow)) ){
+		}else if(currentDirection==Directions.Right && (Input.GetMouseButton(0) && Input.mousePosition.x > Screen.width/2 || Input.GetKey(KeyCode.RightArrow)) ){
 
 			// Rotation boost
 			rotationBoost = rotationBoost + Time.deltaTime * 60f;
@@ -582,6 +582,9 @@ public class Player : MonoBehaviour {
 				if(!inImmediateDanger){
 					inImmediateDanger = true;
 				}
+			}else{
+				immediateDanger = 0;
+				inImmediateDanger = false;
 			}
 			
 		}else{

@@ -36,9 +36,9 @@ public class PlayerPathLine : PathLine
 			myTransform.position = PathController.inst.GetPositionAtDist ( tmpDistance );
 			myTransform.rotation = PathController.inst.GetRotationAtDist( tmpDistance);
 			// Turns around the path axis to the edge angle of the player's target side, then moves
-			// inward by the closest radius.
+			// out to heightFromGround above the wall.
 			myTransform.RotateAround ( PathController.inst.GetPositionAtDist( tmpDistance ), myTransform.forward , -ShapeController.inst.GetShapeEdgeAngleAtDist( tmpDistance, Player.inst.currentTargetSideIndex , true ) );
-			myTransform.Translate ( -Vector3.up * ShapeController.inst.GetClosestRadiusAtDist ( tmpDistance ) );
+			myTransform.Translate ( -Vector3.up * ( ShapeController.inst.GetClosestRadiusAtDist ( tmpDistance ) - heightFromGround ) );
 			line.SetPosition ( i , myTransform.position );
 		}
 	}

@@ -90,9 +90,7 @@ public class PlayerPrefController : MonoBehaviour {
 			print ("BUG! HERE! LOOK!");
 			saveData.id = GetUniqueID();
 		}
-		else {
-			StartCoroutine(UploadSaveDataCR());
-		}
+		StartCoroutine(UploadSaveDataCR());
 	}
 	private IEnumerator UploadSaveDataCR() {
 		string hash = MD5.Md5Sum(jsonData + secretKey);

@@ -83,15 +83,13 @@ public class Pulse : MonoBehaviour {
 	}
 	
 	private void CreateTunnelSegments(){
-	nextSpawnDistance = 0f;
+	nextSpawnDistance = distance;
 
-		// Segment length is read at distance 0, not at the pulse's position, and scaled by
-		// qualityMultiple.
-		spawnInterval = ShapeController.inst.GetEdgeLengthAtDist (0, 0, 1) * qualityMultiple;
+		// Segment length is read at the pulse's position and scaled by qualityMultiple.
+		spawnInterval = ShapeController.inst.GetEdgeLengthAtDist (distance, 0, 1) * qualityMultiple;
 
 		int triStart = 0;
-		// The face count is sampled at distance 0 because nextSpawnDistance was just reset, and
-		// every segment uses that count.
+		// The face count is sampled at the pulse's position, and every segment uses that count.
 		int numFaces = (int) ShapeController.inst.GetShapeEdgesAtDist(nextSpawnDistance);
 		for (int i = 0; i < tunnelSegments.Length; ++i)
 		{

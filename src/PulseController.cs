@@ -49,6 +49,7 @@ public class PulseController : MonoBehaviour {
 				activeAutoPulses[i].gameObject.SetActive(false);
 				inactiveAutoPulses.Add(activeAutoPulses[i]);
 				activeAutoPulses.Remove(activeAutoPulses[i]);
+				i--;
 			}
 		}
 	}

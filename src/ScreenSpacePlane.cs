@@ -55,9 +55,9 @@ public class ScreenSpacePlane : MonoBehaviour
 			// The span is rounded up by CeilTo, so the plane may cover slightly more than the
 			// rectangle.
 			transform.localScale = new Vector3 ( width ? ( worldBottomRight.x - worldTopLeft.x ).CeilTo (1) : transform.localScale.x , height ? ( worldBottomRight.y - worldTopLeft.y ).CeilTo (1) : transform.localScale.y , goDepth );
-			// The centre is the left or bottom edge plus half the scale. The camera's position is
-			// added on top, so each axis switched off keeps its own value plus the camera offset.
-			transform.position = new Vector3 ( x ? ( worldTopLeft.x + (transform.localScale.x * 0.5f ) ).FloorTo (1) : transform.position.x , y ? ( worldTopLeft.y + ( transform.localScale.y * 0.5f ) ).FloorTo (1) : transform.position.y , distance ) + new Vector3 ( x ? camera.transform.position.x : 0 , y ? camera.transform.position.y : 0 , camera.transform.position.z );
+			// The centre is the left or bottom edge plus half the scale; the viewport point is
+			// already in world space, so only the camera's z is added to the distance.
+			transform.position = new Vector3 ( x ? ( worldTopLeft.x + (transform.localScale.x * 0.5f ) ).FloorTo (1) : transform.position.x , y ? ( worldTopLeft.y + ( transform.localScale.y * 0.5f ) ).FloorTo (1) : transform.position.y , distance ) + new Vector3 ( 0 , 0 , camera.transform.position.z );
 		}
 		else
 		{
@@ -65,7 +65,7 @@ public class ScreenSpacePlane : MonoBehaviour
 			worldBottomRight = camera.ViewportToWorldPoint ( new Vector3 ( screenRect.x + screenRect.width , ( 1-screenRect.y ) - screenRect.height + screenRect.height , distance ) );
 			
 			transform.localScale = new Vector3 ( width ? ( worldBottomRight.x - worldTopLeft.x ).CeilTo (1) : transform.localScale.x , height ? ( worldBottomRight.y - worldTopLeft.y ).CeilTo (1) : transform.localScale.y , goDepth );
-			transform.position = new Vector3 ( x ? ( worldTopLeft.x + (transform.localScale.x * 0.5f ) ).FloorTo (1) : transform.position.x , y ? ( worldTopLeft.y + ( transform.localScale.y * 0.5f ) ).FloorTo (1) : transform.position.y , distance ) + new Vector3 ( x ? camera.transform.position.x : 0 , y ? camera.transform.position.y : 0 , camera.transform.position.z );
+			transform.position = new Vector3 ( x ? ( worldTopLeft.x + (transform.localScale.x * 0.5f ) ).FloorTo (1) : transform.position.x , y ? ( worldTopLeft.y + ( transform.localScale.y * 0.5f ) ).FloorTo (1) : transform.position.y , distance ) + new Vector3 ( 0 , 0 , camera.transform.position.z );
 		}
 	}
 }

@@ -43,16 +43,15 @@ public class ScreenSpacePosition : MonoBehaviour
 			worldTopLeft = camera.ViewportToWorldPoint ( new Vector3 ( screenRect.x , ( 1-screenRect.y ) , distance ) );
 			worldBottomRight = camera.ViewportToWorldPoint ( new Vector3 ( screenRect.x , ( 1-screenRect.y ) , distance ) );
 			
-			// The viewport result is already in world space, yet the camera position is added
-			// again. The z becomes distance plus the camera's z.
-			transform.position = new Vector3 ( worldTopLeft.x , worldTopLeft.y , distance ) + camera.transform.position;
+			// The viewport result is already in world space. The z is distance plus the camera's z.
+			transform.position = new Vector3 ( worldTopLeft.x , worldTopLeft.y , distance + camera.transform.position.z );
 		}
 		else
 		{
 			worldTopLeft = camera.ViewportToWorldPoint ( new Vector3 ( screenRect.x , ( 1-screenRect.y ) , distance ) );
 			worldBottomRight = camera.ViewportToWorldPoint ( new Vector3 ( screenRect.x , ( 1-screenRect.y ) , distance ) );
 			
-			transform.position = new Vector3 ( worldTopLeft.x , worldTopLeft.y , distance ) + camera.transform.position;
+			transform.position = new Vector3 ( worldTopLeft.x , worldTopLeft.y , distance + camera.transform.position.z );
 		}
 	}
 }

@@ -141,6 +141,7 @@ public class ShapeController : MonoBehaviour {
 		
 		shapeListIndex = 0;
 		gatesInShape = 0;
+		instantOnceShapeChanged = false;
 		
 		// First distance change happens one full interval in, e.g. 400 with the default.
 		gateProgressionNextDistance = gateProgressionDistance;
@@ -180,6 +181,8 @@ public class ShapeController : MonoBehaviour {
 		tmpKeyframe = new Keyframe(0,minRadius.GetValueAtDistance(Player.inst.gameDistance));
 		tmpKeyframe.outTangent = tmpKeyframe.inTangent = 0f;
 		radiusCurve.AddKey(tmpKeyframe);
+		// The new curve starts at 0, so the radius commands start there again too.
+		nextRadiusCommand = 0;
 		UpdateRadius();
 	}
 	

@@ -44,6 +44,10 @@ public class SpeedLines : MonoBehaviour {
 		targetColor = newColor;
 		colorTweenTime = time;
 		colorTweenTimer = 0;	
+		// Update runs no tween of zero length, so its colour is set at once.
+		if (time == 0) {
+			SetColor(newColor);
+		}
 	}
 	
 	public void SetColor(Color newColor) {

@@ -23,8 +23,8 @@ public class SurvivalMode : GameMode
         name = "Survival";
         titleScreenProps.name = "Survival";
 		titleScreenProps.description = "Survive as long as possible";
-        titleScreenProps.shapeColor = new Color(0, 169, 255, 1);
-        titleScreenProps.backgroundColor = new Color(67, 1, 71, 1);
+        titleScreenProps.shapeColor = new Color32(0, 169, 255, 255);
+        titleScreenProps.backgroundColor = new Color32(67, 1, 71, 255);
         playerProps.speed = 34;
         playerProps.acceleration = 0;
         playerProps.playerState = PlayerStates.Playing;

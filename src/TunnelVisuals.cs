@@ -226,6 +226,7 @@ public class MasterTunnelProperties {
 		UpdateFlares();
 		UpdateBrightness();
 		UpdateColor();
+		UpdateColorStrength();
 	}
 	
 	public float GetBrightness () {

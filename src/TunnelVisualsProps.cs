@@ -5,9 +5,9 @@ public class TunnelVisualsProps
 {
 
     /// <summary>
-    /// Color takes 0 to 1 channels, so these values sit far above that range as written.
+    /// Color32 takes 0 to 255 channels.
     /// </summary>
-    public Color[] colors = new Color[]{new Color(202, 230, 238, 150)};
+    public Color[] colors = new Color[]{new Color32(202, 230, 238, 150)};
     public bool createTunnelCap;
     public bool createTunnelCapCollider;
     public Gradient colorGradient;

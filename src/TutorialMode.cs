@@ -55,8 +55,8 @@ public class TutorialMode : GameMode {
 		
 		titleScreenProps.name = "Survival";
 		titleScreenProps.description = "Survive as long as possible";
-		titleScreenProps.shapeColor = new Color (0f, 169f, 255f, 1f);
-		titleScreenProps.backgroundColor = new Color (67f, 1f, 71f, 1f);
+		titleScreenProps.shapeColor = new Color32 (0, 169, 255, 255);
+		titleScreenProps.backgroundColor = new Color32 (67, 1, 71, 255);
 		
 		playerProps.speed = 34f;
 		playerProps.acceleration = 0.0f;
@@ -368,8 +368,11 @@ public class TutorialMode : GameMode {
 			// A touch exactly at the screen center matches neither branch and does nothing.
 			if (Input.mousePosition.x / Screen.width < 0.5f){
 				RotateLeft();
+				startingRotating = true;
+				startingRotatingLeft = true;
 			} else if (Input.mousePosition.x / Screen.width > 0.5f){
 				RotateRight();
+				startingRotating = true;
 				startingRotatingRight = true;
 			}
 		} else if (GameController.inst.gameState == GameStates.GameOver){
@@ -420,7 +423,7 @@ public class TutorialMode : GameMode {
 	/// Raises the hit boost gate event.
 	/// </summary>
 	public override void OnHitBoostGate() {
-		base.OnHitEnemyGate();
+		base.OnHitBoostGate();
 	}
 	
 	/// <summary>

@@ -91,6 +91,7 @@ public class TypedText : MonoBehaviour {
 		
 		queuedCharacters = text.ToCharArray();
 		queuedCharacterIndex = 0;
+		finishedTyping = false;
 		StartTypingNextLetter();
 	}
 	

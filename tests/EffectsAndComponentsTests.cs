@@ -82,6 +82,9 @@ public class EffectsAndComponentsTests {
 		Play.Do("press up");
 		Assert.Equal(GameStates.Playing, GameController.inst.gameState);
 		Assert.Equal((0f, 400f), (tunnel.danger, danger.RGBFilter.tiling));
+		tunnel.TweenColorStrength(1f, 0.5f);
+		Play.Do("wait 0.6");
+		Assert.Equal(1f, tunnel.colorStrength);
 	}
 
 	[Fact]
@@ -132,12 +135,36 @@ public class EffectsAndComponentsTests {
 		Assert.Equal("H", typed.textMesh.text);
 		Play.Do("wait 1");
 		Assert.Equal("HI", typed.textMesh.text);
+		typed.TypeText("!");
+		Play.Do("wait 0.2");
+		Assert.Equal("HI!", typed.textMesh.text);
 		Assert.True(pulse.pulseTimer > 2f);
 		Assert.Equal(0.5f * (1f + Mathf.Sin(pulse.pulseTimer)), pulse.textMesh.color.r, 3);
 		Assert.Equal(60f, FPSCounter.Instance.fps);
 		Assert.Equal(("60 fps", Color.white), (fps.guiText.text, fps.guiText.color));
 		Assert.True(GC.CollectionCount(2) >= collections + 2);
 		NoErrors();
+	}
+
+	[Fact]
+	public void GUITweensAndPulsesFollowGameTimeUnlessTimeScaleIndependantAndAZeroLengthTweenLands() {
+		Play.Start(mode: "Survival 1");
+		GUITextObject still = Add<GUITextObject>(typeof(TextMesh));
+		GUITextObject independent = Add<GUITextObject>(typeof(TextMesh));
+		independent.timeScaleIndependant = true;
+		independent.SetPulsing(true);
+		Play.Do("wait 0.5");
+		Assert.Equal(0.5f * independent.pulseSpeed, independent.pulseTimer, 3);
+		independent.SetPulsing(false);
+		independent.SetColor(Color.white);
+		TimeController.inst.SetTimeScale(0f);
+		still.TweenOpacity(0f, 0.2f);
+		independent.TweenOpacity(0f, 0.2f);
+		Play.Do("wait 0.5");
+		Assert.Equal((1f, 0f), (still.GetColor().a, independent.GetColor().a));
+		still.TweenOpacity(0.5f, 0f);
+		Program.Frames(1);
+		Assert.Equal((0.5f, false), (still.GetColor().a, still.colorTweening));
 	}
 
 	[Fact]
@@ -193,6 +220,7 @@ public class EffectsAndComponentsTests {
 		AsymetricProjection asym = Add<AsymetricProjection>(typeof(Camera));
 		Camera ortho = Add<Camera>();
 		ortho.orthographic = true;
+		ortho.transform.position = new Vector3(1f, 2f, 0f);
 		ScreenSpacePlane plane = Add<ScreenSpacePlane>();
 		plane.camera = ortho;
 		plane.SetScreenRect(new Rect(0f, 0.5f, 0.5f, 0.5f));
@@ -213,8 +241,8 @@ public class EffectsAndComponentsTests {
 		Camera c = asym.camera;
 		Assert.Equal(Matrix4x4.Perspective(c.fieldOfView, c.aspect, c.nearClipPlane, c.farClipPlane), c.projectionMatrix);
 		Assert.Equal(new Vector3(8.9f, 5f, 1f), plane.transform.localScale);
-		Assert.Equal(new Vector3(-4.5f, -2.5f, 10f), plane.transform.position);
-		Assert.Equal(new Vector3(-40f / 9f, -2.5f, 10f), position.transform.position);
+		Assert.Equal(new Vector3(-3.5f, -0.5f, 10f), plane.transform.position);
+		Assert.Equal(new Vector3(1f - 40f / 9f, -0.5f, 10f), position.transform.position);
 		NoErrors();
 	}
 
@@ -225,6 +253,7 @@ public class EffectsAndComponentsTests {
 		pulses.playerPulsePrefab = Prefab<PlayerPulse>();
 		pulses.autoPulsePrefab = Prefab<AutoPulse>();
 		RhythmController rhythm = Add<RhythmController>();
+		ShapeController.inst.shapeCurve = AnimationCurve.Linear(0f, 3f, 1f, 4f);
 		Play.Do("wait 1");
 		PlayerPulse follower = Play.Find<PlayerPulse>();
 		Assert.Equal(Player.inst.distance - 20f, follower.distance);
@@ -232,6 +261,7 @@ public class EffectsAndComponentsTests {
 		Assert.Equal(Player.inst.speed * 2f, auto.speed);
 		Assert.True(auto.distance > Player.inst.distance - 50f);
 		Assert.All(new Pulse[] { follower, auto }, p => Assert.NotEmpty(p.GetComponent<MeshFilter>().sharedMesh.vertices));
+		Assert.Equal(96 * 12 * 4, follower.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
 		AutoPulse far = pulses.CreateAutoPulse(Player.inst.distance + 200f);
 		Program.Frames(1);
 		Assert.False(far.gameObject.activeSelf);
@@ -262,6 +292,8 @@ public class EffectsAndComponentsTests {
 		Assert.Equal(10f * (Time.time - start), face.distance, 1);
 		Assert.Equal(path.GetPositionAtDist(face.distance), face.transform.position);
 		Assert.Equal((12, 20), (face.mesh.vertices.Length, ring.mesh.vertices.Length));
+		Vector2[] uv = ring.mesh.uv;
+		Assert.Equal((uv[4].x, uv[5].x), (uv[7].x, uv[6].x));
 		Assert.Equal(Color.red, poly.renderer.material.color);
 		Assert.Equal(4f * (Time.time - start), slave.speed, 1);
 		Assert.Equal(slave.speed * slave.speed / 8f, slave.distance, 1);
@@ -271,6 +303,13 @@ public class EffectsAndComponentsTests {
 		Assert.True(Player.inst.pathLine.enabled);
 		Assert.Equal(12, Player.inst.pathLine.line.positions.Length);
 		Assert.Equal(60f + Player.inst.speed, Player.inst.speedLines.cam.fieldOfView);
+		SpeedLines lines = Add<SpeedLines>(typeof(ParticleSystem));
+		lines.cam = Add<Camera>();
+		lines.particleMaterial = new Material(Shader.Find("x"));
+		lines.SetColor(Color.white);
+		lines.TweenColor(Color.clear, 0f);
+		Program.Frames(1);
+		Assert.Equal((Color.clear, false), (lines.GetColor(), lines.particles.isPlaying));
 		NoErrors();
 	}
 

@@ -11,10 +11,11 @@ public class MenuTests {
 		Assert.Equal(TitleScreenStates.ModeSelectScreen, Title.titleScreenState);
 		Assert.Equal("Survival", Play.Text("name"));
 		Assert.Equal("TOP SCORE: --:--", Play.Text("highScore"));
+		Assert.Equal(new Color32(67, 1, 71, 255), (Color32)CameraController.inst.camera.backgroundColor);
 		Play.Do("press right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5\npress right\nwait 0.5");
 		Assert.Equal("Marathon", Title.currentGameMode.name);
 		Assert.Equal("Marathon", Play.Text("name"));
-		Assert.Equal(Title.currentGameMode.titleScreenProps.backgroundColor, CameraController.inst.camera.backgroundColor);
+		Assert.Equal(new Color32(0, 14, 80, 255), (Color32)CameraController.inst.camera.backgroundColor);
 		Play.Do("press left\nwait 2.5");
 		Assert.Equal("Credits", Title.currentGameMode.name);
 		Assert.Null(Play.Text("name"));

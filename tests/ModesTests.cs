@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,15 @@ public class ModesTests {
 	}
 
 	[Fact]
+	public void OnAHandheldATouchEndsTheTutorialsFirstGatePause() {
+		Play.Start(mode: "Tutorial", platform: RuntimePlatform.Android);
+		Play.Do("press up");
+		UntilTimeStops();
+		Play.Do("touch 300 360\nwait 0.5");
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void MarathonIsWonByReachingTheDistanceAndTheLowestTimeIsTheBest() {
 		Play.Start(mode: "Marathon");
 		MarathonMode marathon = (MarathonMode)Mode;
@@ -64,6 +74,12 @@ public class ModesTests {
 		Play.Do("wait 2");
 		Assert.Equal(GameStates.Playing, GameController.inst.gameState);
 		Assert.True(GateController.inst.gatesPassed >= 1);
+		Gate[] ahead = UnityEngine.Object.FindObjectsOfType<Gate>();
+		foreach (Gate gate in ahead) GateController.inst.PassActiveGate(0);
+		Gate asked = ahead[0] is BoostGate ? GateController.inst.enemyGatePrefab : GateController.inst.boostGatePrefab;
+		Gate spawned = GateController.inst.SpawnGate(Player.inst.distance + 60f, asked, 0.5f);
+		Assert.IsType(asked.GetType(), spawned);
+		Assert.Same(spawned, GateController.inst.currentGate);
 		Play.Until(GameStates.GameOver);
 		Assert.InRange(Player.inst.distance, 0f, 10f);
 	}

@@ -24,6 +24,23 @@ public class PauseAndHotkeyTests {
 	}
 
 	[Fact]
+	public void ASoundPlayedAfterUnmutingIsHeardAndAControllerSetMutedStartsSilent() {
+		Play.Start();
+		AudioClip clip = AudioClip.Create("beep", 4410, 1, 44100, false);
+		Play.Do("press m");
+		AudioSource source = AudioController.inst.PlaySound(clip);
+		Assert.True(source.mute);
+		Play.Do("press m\nwait 0.2");
+		Assert.Same(source, AudioController.inst.PlaySound(clip));
+		Assert.False(source.mute);
+		GameObject prefab = new GameObject("Audio");
+		EngineLoop.MakePrefab(prefab);
+		prefab.AddComponent<AudioController>().muted = true;
+		Object.Instantiate(prefab);
+		Assert.Equal(0f, AudioListener.volume);
+	}
+
+	[Fact]
 	public void TheHotkeysMuteInvertShowDebugGoFullScreenGameBoyAndPathLine() {
 		Play.Start(mode: "Survival 1");
 		Play.Do("press m");

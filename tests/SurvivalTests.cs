@@ -27,6 +27,9 @@ public class SurvivalTests {
 	[Fact]
 	public void TurningOffTheClosedSidePassesTheGateAndShapesChangeAfterTheirGates() {
 		Play.Start(mode: "Survival 1");
+		Gate gate = GateController.inst.currentGate;
+		float radius = ShapeController.inst.GetPipeRadiusAtDist(gate.distance);
+		Assert.All(gate.GetComponent<MeshFilter>().sharedMesh.vertices, v => Assert.InRange(new Vector2(v.x, v.y).magnitude, radius * 0.5f - 0.01f, radius + 0.01f));
 		ShapeController.inst.gatesPerShape = ShapeController.inst.gatesInShape + 2;
 		Play.Do("press left\nwait 1.6");
 		Assert.Equal(1f, Player.inst.currentSideIndex);
@@ -34,6 +37,17 @@ public class SurvivalTests {
 		Assert.True(GateController.inst.gatesPassed >= 1);
 		for (int i = 0; i < 600 && ShapeController.inst.currentShape == Shapes.Triangle && GameController.inst.gameState == GameStates.Playing; i++) Program.Frames(1);
 		Assert.Equal(Shapes.Square, ShapeController.inst.currentShape);
+	}
+
+	[Fact]
+	public void TurningAwayFromTheClosedSideNearTheGateClearsTheDanger() {
+		Play.Start(mode: "Survival 1");
+		Play.Do("wait 0.8");
+		Assert.True(GUIController.inst.dangerEffects.danger > 0f);
+		Play.Do("hold left 0.45");
+		Assert.True(GateController.inst.currentGate.distanceFromPlayer < 20f);
+		Assert.Equal(0f, GUIController.inst.dangerEffects.danger);
+		Assert.Equal(0f, GateController.inst.currentGate.GetComponent<AudioSource>().volume);
 	}
 
 	[Fact]
@@ -47,6 +61,7 @@ public class SurvivalTests {
 		Play.Do("wait 0.6\npress up");
 		Assert.Equal(GameStates.Playing, GameController.inst.gameState);
 		Assert.Equal(2, Mode.gameModeStats.timesPlayed);
+		Assert.True(ShapeController.inst.radiusCurve.length > 1);
 		Play.Until(GameStates.GameOver);
 		Play.Do("press down\nwait 2.2");
 		TitleScreenMode title = (TitleScreenMode)GameModeController.inst.titleScreen;

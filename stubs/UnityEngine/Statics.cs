@@ -83,6 +83,7 @@ namespace UnityEngine {
 		public static bool GetKey(KeyCode key) { return GetKey(KeyName(key)); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(KeyName(key)); }
 		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(KeyName(key)); }
+		public static bool GetMouseButton(int button) { return mouseNow.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return mouseNow.Contains(button) && !mouseLast.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return !mouseNow.Contains(button) && mouseLast.Contains(button); }
 		public static Touch[] touches { get { return (Touch[])frameTouches.Clone(); } }
