@@ -123,20 +123,20 @@ public class TunnelRenderer : MonoBehaviour {
 		// qualityFactor gives shorter, denser segments.
 		spawnInterval = ShapeController.inst.GetEdgeLengthAtDist(0, 0, 1) * qualityMultiple;
 		
-		int tris = 0;
+		int triCount = 0;
 		// Every initial segment uses the face count at the current distance; later segments take
 		// the count at their own spawn distance.
 		int faces = (int)ShapeController.inst.GetShapeEdgesAtDist(distance, false);
 		for(i = 0; i < tunnelSegments.Length; i++) {
-			tunnelSegments[i] = new TunnelSegment(nextSpawnDistance, nextSpawnDistance + spawnInterval, tris, faces, tTmp, this);
+			tunnelSegments[i] = new TunnelSegment(nextSpawnDistance, nextSpawnDistance + spawnInterval, triCount, faces, tTmp, this);
 			
 			verts.AddRange(tunnelSegments[i].verts);
 			// Each face contributes 12 vertices, 12 indices and 12 UVs, and indices run straight
 			// through the vertex list, so the index list always mirrors the vertex order.
 			for(j = 0; j < 12 * tunnelSegments[i].numFaces; j++) {
-				this.tris.Add(tris + j);
+				this.tris.Add(triCount + j);
 			}
-			tris += (12 * tunnelSegments[i].numFaces);
+			triCount += (12 * tunnelSegments[i].numFaces);
 			uvs.AddRange(tunnelSegments[i].uvs);
 			nextSpawnDistance += spawnInterval;
 		}
@@ -158,7 +158,7 @@ public class TunnelRenderer : MonoBehaviour {
 			// Segment 0 is white and the colour reaches black at about the middle of the array
 			// (with 96 segments and a fade factor of 1, at segment 47), and Lerp clamps every
 			// later segment to black.
-			Color col = Color.Lerp(Color.white, Color.black, ((float)i) / ((tunnelSegments.Length * 0.5f) - 1) / 1f / tunnelFadeFactor);
+			Color col = Color.Lerp(Color.white, Color.black, i / ((tunnelSegments.Length * 0.5f) - 1) / tunnelFadeFactor);
 			for(j = 0; j < tunnelSegments[i].verts.Length; j++) {
 				colors.Add(col);
 			}
@@ -204,7 +204,7 @@ public class TunnelRenderer : MonoBehaviour {
 		//Remove tunnelSegments[0] and adjust each item after
 		spawnInterval = ShapeController.inst.GetEdgeLengthAtDist(distance, 0, 1) * qualityMultiple;
 		
-		int tris = (int)ShapeController.inst.GetShapeEdgesAtDist(nextSpawnDistance, false);
+		int faces = (int)ShapeController.inst.GetShapeEdgesAtDist(nextSpawnDistance, false);
 		int removedTunnelSegmentTris = tunnelSegments[0].tris.Length;
 		verts.RemoveRange(0, tunnelSegments[0].verts.Length);
 		this.tris.RemoveRange(0, removedTunnelSegmentTris);
@@ -217,7 +217,7 @@ public class TunnelRenderer : MonoBehaviour {
 		
 		System.Array.Copy(tunnelSegments, 1, tunnelSegments, 0, numTunnelSegments - 1);
 		//Add new tunnelSegment at the end of the array
-		tunnelSegments[numTunnelSegments - 1] = new TunnelSegment(nextSpawnDistance, nextSpawnDistance + spawnInterval, this.tris.Count, tris, tTmp, this);
+		tunnelSegments[numTunnelSegments - 1] = new TunnelSegment(nextSpawnDistance, nextSpawnDistance + spawnInterval, this.tris.Count, faces, tTmp, this);
 		verts.AddRange(tunnelSegments[numTunnelSegments - 1].verts);
 		int cTrisCount = this.tris.Count;
 		for(j = 0; j < 12 * tunnelSegments[numTunnelSegments - 1].numFaces; j++) {
@@ -263,12 +263,12 @@ public class TunnelSegment {
 		eRot = PathController.inst.GetRotationAtDist(endDistance);
 		
 		//UVs
-		float x = (tunnel.UVIndex % tunnel.UVTiling) / tunnel.UVTiling;
-		float y = ((tunnel.UVIndex % tunnel.UVTiling) + 1) / tunnel.UVTiling;
-		Vector2 a1 = new Vector2(x, 0);
-		Vector2 a2 = new Vector2(y, 0);
-		Vector2 a3 = new Vector2(x, 1);
-		Vector2 a4 = new Vector2(y, 1);
+		float uStart = (tunnel.UVIndex % tunnel.UVTiling) / tunnel.UVTiling;
+		float uEnd = ((tunnel.UVIndex % tunnel.UVTiling) + 1) / tunnel.UVTiling;
+		Vector2 a1 = new Vector2(uStart, 0);
+		Vector2 a2 = new Vector2(uEnd, 0);
+		Vector2 a3 = new Vector2(uStart, 1);
+		Vector2 a4 = new Vector2(uEnd, 1);
 		tunnel.UVIndex += 1;
 		//---
 		
@@ -293,24 +293,23 @@ public class TunnelSegment {
 			// axes, so leftover state would offset the point.
 			tTmp.position = sPos;
 			tTmp.rotation = sRot;
-			// 0.017453292 converts degrees to radians; the offset lies in the path's local XY
-			// plane at this radius.
-			tTmp.Translate(new Vector3(sRadius * Mathf.Sin(0.017453292f * (fixedAngle1)), sRadius * Mathf.Cos(0.017453292f * (fixedAngle1)), 0));
+			// The angles are in degrees; the offset lies in the path's local XY plane at this radius.
+			tTmp.Translate(new Vector3(sRadius * Mathf.Sin(Mathf.Deg2Rad * fixedAngle1), sRadius * Mathf.Cos(Mathf.Deg2Rad * fixedAngle1), 0));
 			a = tTmp.position;
 			
 			tTmp.position = sPos;
 			tTmp.rotation = sRot;
-			tTmp.Translate(new Vector3(sRadius * Mathf.Sin(0.017453292f * (fixedAngleNext1)), sRadius * Mathf.Cos(0.017453292f * (fixedAngleNext1)), 0));
+			tTmp.Translate(new Vector3(sRadius * Mathf.Sin(Mathf.Deg2Rad * fixedAngleNext1), sRadius * Mathf.Cos(Mathf.Deg2Rad * fixedAngleNext1), 0));
 			c = tTmp.position;
 			
 			tTmp.position = ePos;
 			tTmp.rotation = eRot;
-			tTmp.Translate(new Vector3(eRadius * Mathf.Sin(0.017453292f * (fixedAngle2)), eRadius * Mathf.Cos(0.017453292f * (fixedAngle2)), 0));
+			tTmp.Translate(new Vector3(eRadius * Mathf.Sin(Mathf.Deg2Rad * fixedAngle2), eRadius * Mathf.Cos(Mathf.Deg2Rad * fixedAngle2), 0));
 			b = tTmp.position;
 			
 			tTmp.position = ePos;
 			tTmp.rotation = eRot;
-			tTmp.Translate(new Vector3(eRadius * Mathf.Sin(0.017453292f * (fixedAngleNext2)), eRadius * Mathf.Cos(0.017453292f * (fixedAngleNext2)), 0));
+			tTmp.Translate(new Vector3(eRadius * Mathf.Sin(Mathf.Deg2Rad * fixedAngleNext2), eRadius * Mathf.Cos(Mathf.Deg2Rad * fixedAngleNext2), 0));
 			f = tTmp.position;
 			
 			int j;
