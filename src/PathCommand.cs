@@ -27,29 +27,25 @@ public class PathCommand {
 	// Builds the path command's own path infomation
 	public void SetCommand () {
 		tmpKeyframe = new Keyframe (startDistance, 0f);
-		float n = 0f;
-		tmpKeyframe.inTangent = n;
-		tmpKeyframe.outTangent = n;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		xRotCurve.AddKey(tmpKeyframe);
 		yRotCurve.AddKey(tmpKeyframe);
 		zRotCurve.AddKey(tmpKeyframe);
 
 		tmpKeyframe = new Keyframe (endDistance, rotation.x);
-		n = 0f;
-		tmpKeyframe.inTangent = n;
-		tmpKeyframe.outTangent = n;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		xRotCurve.AddKey (tmpKeyframe);
 
 		tmpKeyframe = new Keyframe (endDistance, rotation.y);
-		n = 0f;
-		tmpKeyframe.inTangent = n;
-		tmpKeyframe.outTangent = n;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		yRotCurve.AddKey (tmpKeyframe);
 
 		tmpKeyframe = new Keyframe (endDistance, rotation.z);
-		n = 0f;
-		tmpKeyframe.inTangent = n;
-		tmpKeyframe.outTangent = n;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		zRotCurve.AddKey (tmpKeyframe);
 	}
 

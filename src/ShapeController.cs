@@ -161,16 +161,14 @@ public class ShapeController : MonoBehaviour {
 		shapeCurve = new AnimationCurve();
 		// Key value is the side count, taken from the Shapes enum's integer value.
 		tmpKeyframe = new Keyframe(0,(int)currentShape);
-		float tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		shapeCurve.AddKey(tmpKeyframe);
 		
 		changingShapeCurve = new AnimationCurve();
 		tmpKeyframe = new Keyframe(0,0);
-		tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		changingShapeCurve.AddKey(tmpKeyframe);
 	
 	}
@@ -219,41 +217,35 @@ public class ShapeController : MonoBehaviour {
 		
 		// Pins the old count at the start so the curve holds flat until the transition begins.
 		tmpKeyframe = new Keyframe(startDistance,(int)currentShape);
-		float tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		shapeCurve.AddKey(tmpKeyframe);
 		
 		// Key 0.01 before the start plus key 1 at the start makes a near-step, so
 		// IsChangingShapeAtDist turns true right at startDistance.
 		tmpKeyframe = new Keyframe(startDistance-0.01f,0);
-		tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		changingShapeCurve.AddKey(tmpKeyframe);
 		tmpKeyframe = new Keyframe(startDistance,1);
-		tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		changingShapeCurve.AddKey(tmpKeyframe);
 		
 		// currentShape changes now, though the curve only reaches the new count at endDistance.
 		currentShape = newShape;
 		tmpKeyframe = new Keyframe(endDistance,(int)currentShape);
-		tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		shapeCurve.AddKey(tmpKeyframe);
 		tmpKeyframe = new Keyframe(endDistance,1);
-		tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		changingShapeCurve.AddKey(tmpKeyframe);
 		// Drops back to 0 just past the end, marking the transition over.
 		tmpKeyframe = new Keyframe(endDistance+0.01f,0);
-		tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		changingShapeCurve.AddKey(tmpKeyframe);
 		
 	}
@@ -277,14 +269,12 @@ public class ShapeController : MonoBehaviour {
 	public void ChangePipeRadiusOverDistance(float distance, float length, float radius){
 		// Anchors the start at the current curve value so the radius does not jump.
 		tmpKeyframe = new Keyframe(distance, GetPipeRadiusAtDist(distance));
-		float tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		radiusCurve.AddKey(tmpKeyframe);
 		tmpKeyframe = new Keyframe(distance+length, radius);
-		tangent = 0;
-		tmpKeyframe.inTangent = tangent;
-		tmpKeyframe.outTangent = tangent;
+		tmpKeyframe.inTangent = 0f;
+		tmpKeyframe.outTangent = 0f;
 		radiusCurve.AddKey(tmpKeyframe);
 	}
 
