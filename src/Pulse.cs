@@ -184,8 +184,8 @@ public class PulseSegment
 	/// <summary>
 	/// Vertex colors ramp from black to white across the UV columns.
 	/// </summary>
-	private Color32 white = (Color32)new Color(1f, 1f, 1f, 1f);
-	private Color32 black = (Color32)new Color(0f, 0f, 0f, 1f);
+	private Color32 white = Color.white;
+	private Color32 black = Color.black;
 
 	public PulseSegment(float newDistance, float length, int triCount, int newNumFaces, Transform tTmp, Pulse pulse)
 	{

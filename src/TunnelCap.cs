@@ -124,7 +124,7 @@ public class TunnelCap : PathSlave {
 		mesh.RecalculateBounds();
 		mesh.Optimize();
 		// The collider is optional here, since only MeshFilter and MeshRenderer are required.
-		if(!!meshCollider){
+		if(meshCollider){
 			meshCollider.sharedMesh = mesh;
 		}
 		myTransform.position = PathController.inst.GetPositionAtDist(distance);
@@ -137,7 +137,7 @@ public class TunnelCap : PathSlave {
 		// asset.
 		meshFilter.mesh = new Mesh();
 		mesh = meshFilter.sharedMesh;
-		if(!!meshCollider){
+		if(meshCollider){
 			meshCollider.sharedMesh = null;
 		}
 		

@@ -153,7 +153,7 @@ public class TutorialMode : GameMode {
 		Player.inst.SetCanRotate(true);
 		
 		// The first gate is placed 100 units ahead of the player and uses only index 0.
-		gate1 = GateController.inst.SpawnGate(Player.inst.distance + 100f, (Gate)(GateController.inst.enemyGatePrefab), new int[]{0});
+		gate1 = GateController.inst.SpawnGate(Player.inst.distance + 100f, GateController.inst.enemyGatePrefab, new int[]{0});
 		
 		StartCoroutine(StartIntroTutorial1());
 		
@@ -186,7 +186,7 @@ public class TutorialMode : GameMode {
 				Debug.Log(123);
 				StartCoroutine(StartGateTutorial1());
 
-				gate2 = GateController.inst.SpawnGate(Player.inst.distance + 100f, (Gate)(GateController.inst.enemyGatePrefab), new int[]{1, 2});
+				gate2 = GateController.inst.SpawnGate(Player.inst.distance + 100f, GateController.inst.enemyGatePrefab, new int[]{1, 2});
 			}
 		}
 

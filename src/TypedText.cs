@@ -21,7 +21,7 @@ public class TypedText : MonoBehaviour {
 
     void Awake() {
         if (textMesh ==  null) {
-			textMesh = (TextMesh)gameObject.GetComponent<TextMesh>();
+			textMesh = gameObject.GetComponent<TextMesh>();
 		}
     }
 	
