@@ -130,7 +130,6 @@ public class GameMode : MonoBehaviour
 		gameModeStats.gameScore = 0f;
 		gameModeStats.gameDistance = 0f;
 		gameModeStats.gameTime = 0f;
-		gameModeStats.gameTime = 0f;
 		gameModeStats.lastPlayedDate = DateTime.Now;
 
 		// A zero count marks a first play; the first-played date is set only then, before the

@@ -391,8 +391,7 @@ public class Gate : MonoBehaviour {
 			bottomCurrentRingPoint = new Vector3(this.topRadius * Mathf.Sin(Mathf.Deg2Rad * this.angleA), this.topRadius * Mathf.Cos(Mathf.Deg2Rad * this.angleA), this.gateDepth);
 			topNextRingPoint = new Vector3(this.bottomRadius * Mathf.Sin(Mathf.Deg2Rad * this.angleB), this.bottomRadius * Mathf.Cos(Mathf.Deg2Rad * this.angleB), this.gateDepth);
 			bottomNextRingPoint = new Vector3(this.topRadius * Mathf.Sin(Mathf.Deg2Rad * this.angleB), this.topRadius * Mathf.Cos(Mathf.Deg2Rad * this.angleB), this.gateDepth);
-			int offset = 0;
-			offset = verts.Count;
+			int offset = verts.Count;
 			// Each quad is the triangles (0,1,2) and (2,3,0), so the order of the four vertices
 			// sets the winding and which side faces out.
 			verts.Add(bottomCurrentRingPoint);

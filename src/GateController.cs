@@ -398,15 +398,17 @@ public class GateController : MonoBehaviour
 		public void DestroyAllGates ()
 		{
 				//DESTROY ALL ACTIVE
-				for (int i=0; i<activeGates.Count; i--, i++) {
+				for (int i=0; i<activeGates.Count; i++) {
 						Destroy (activeGates [i].gameObject);
 						activeGates.RemoveAt (i);
+						i--;
 				}
 				
 				//DESTROY ALL INACTIVE
-				for (int i=0; i<inactiveGates.Count; i--, i++) {
+				for (int i=0; i<inactiveGates.Count; i++) {
 						Destroy (inactiveGates [i].gameObject);
 						inactiveGates.RemoveAt (i);
+						i--;
 				}
 		}
 		

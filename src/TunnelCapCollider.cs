@@ -131,9 +131,7 @@ public class TunnelCapCollider : MonoBehaviour {
 			
 			O = new Vector3(0,0,0);
 			
-			int faceStart = 0;
-			
-			faceStart = vertices.Count;
+			int faceStart = vertices.Count;
 			
 			vertices.Add(_A);
 			vertices.Add(_B);
