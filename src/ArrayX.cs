@@ -52,10 +52,10 @@ public static class ArrayX
 	/// Every slot gets the same value. For reference types all slots share one instance. Returns
 	/// the same array for chaining.
 	/// </summary>
-	public static T[] Fill<T>(this T[] array, T myVar)
+	public static T[] Fill<T>(this T[] array, T value)
 	{
 		for (int i = 0; i < array.Length; i++)
-			array[i] = myVar;
+			array[i] = value;
 		return array;
 	}
 

@@ -24,10 +24,10 @@ public class GUIButtonObject : GUIObject
     private bool usingMaterials = true;
 
     public delegate void OnButtonInDelegate();
-    public event OnButtonDownDelegate OnButtonIn;
+    public event OnButtonInDelegate OnButtonIn;
 
     public delegate void OnButtonOutDelegate();
-    public event OnButtonDownDelegate OnButtonOut;
+    public event OnButtonOutDelegate OnButtonOut;
 
     public delegate void OnButtonDownDelegate();
     public event OnButtonDownDelegate OnButtonDown;
