@@ -1,4 +1,4 @@
-// Stand-in for the Perlin noise helper: gradient noise in one, two and three dimensions, roughly in -1..1.
+// Stand-in for the Perlin noise helper: two-dimensional gradient noise, roughly in -1..1.
 using System;
 
 public class Perlin {
@@ -16,15 +16,6 @@ public class Perlin {
 		for (int i = 0; i < Size; i++) perm[Size + i] = perm[i];
 	}
 
-	public float Noise(float x) {
-		int xi = (int)Math.Floor(x);
-		float fx = x - xi;
-		xi &= Size - 1;
-		float a = Grad(perm[xi], fx), b = Grad(perm[xi + 1], fx - 1);
-		// A 1-D gradient ramp peaks at 0.5 between lattice points, so double it.
-		return 2f * Lerp(Fade(fx), a, b);
-	}
-
 	public float Noise(float x, float y) {
 		int xi = (int)Math.Floor(x), yi = (int)Math.Floor(y);
 		float fx = x - xi, fy = y - yi;
@@ -37,27 +28,11 @@ public class Perlin {
 			Lerp(u, Grad(perm[a + 1], fx, fy - 1), Grad(perm[b + 1], fx - 1, fy - 1)));
 	}
 
-	public float Noise(float x, float y, float z) {
-		int xi = (int)Math.Floor(x), yi = (int)Math.Floor(y), zi = (int)Math.Floor(z);
-		float fx = x - xi, fy = y - yi, fz = z - zi;
-		xi &= Size - 1; yi &= Size - 1; zi &= Size - 1;
-		int a = perm[xi] + yi, b = perm[xi + 1] + yi;
-		int aa = perm[a] + zi, ab = perm[a + 1] + zi, ba = perm[b] + zi, bb = perm[b + 1] + zi;
-		float u = Fade(fx), v = Fade(fy), w = Fade(fz);
-		return Lerp(w,
-			Lerp(v, Lerp(u, Grad(perm[aa], fx, fy, fz), Grad(perm[ba], fx - 1, fy, fz)),
-				Lerp(u, Grad(perm[ab], fx, fy - 1, fz), Grad(perm[bb], fx - 1, fy - 1, fz))),
-			Lerp(v, Lerp(u, Grad(perm[aa + 1], fx, fy, fz - 1), Grad(perm[ba + 1], fx - 1, fy, fz - 1)),
-				Lerp(u, Grad(perm[ab + 1], fx, fy - 1, fz - 1), Grad(perm[bb + 1], fx - 1, fy - 1, fz - 1))));
-	}
-
 	// Smooth step with zero first and second derivatives at 0 and 1, so the cells join without creases.
 	static float Fade(float t) { return t * t * t * (t * (t * 6 - 15) + 10); }
 	static float Lerp(float t, float a, float b) { return a + t * (b - a); }
 
 	// The hash picks the gradient at a lattice point; the result is its dot product with the offset from that point.
-	static float Grad(int hash, float x) { return (hash & 1) == 0 ? x : -x; }
-
 	static float Grad(int hash, float x, float y) {
 		// Four axis and four diagonal directions; diagonals are scaled to unit length.
 		switch (hash & 7) {
@@ -70,13 +45,5 @@ public class Perlin {
 			case 6: return (-x + y) * 0.70710678f;
 			default: return (-x - y) * 0.70710678f;
 		}
-	}
-
-	static float Grad(int hash, float x, float y, float z) {
-		// The twelve directions to the edge midpoints of a cube, four of them repeated to fill sixteen.
-		int h = hash & 15;
-		float u = h < 8 ? x : y;
-		float v = h < 4 ? y : (h == 12 || h == 14 ? x : z);
-		return ((h & 1) == 0 ? u : -u) + ((h & 2) == 0 ? v : -v);
 	}
 }

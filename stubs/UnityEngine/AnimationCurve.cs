@@ -34,7 +34,6 @@ namespace UnityEngine {
 		}
 
 		public int length => list.Count;
-		public Keyframe this[int index] => list[index];
 
 		// Inserts in time order; -1 if a key already sits at that time.
 		public int AddKey(Keyframe key) {
@@ -105,7 +104,6 @@ namespace UnityEngine {
 		GradientAlphaKey[] ak = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
 		public GradientColorKey[] colorKeys { get => (GradientColorKey[])ck.Clone(); set => ck = Sorted(value, k => k.time); }
-		public GradientAlphaKey[] alphaKeys { get => (GradientAlphaKey[])ak.Clone(); set => ak = Sorted(value, k => k.time); }
 
 		static T[] Sorted<T>(T[] a, Func<T, float> time) {
 			var l = new List<T>(a ?? new T[0]);

@@ -86,11 +86,6 @@ namespace UnityEngine {
 			startTime = 0f;
 		}
 
-		public void Pause() {
-			startTime = time;
-			playing = false;
-		}
-
 		/// <summary>The last samples played, ending at the play position.</summary>
 		public void GetOutputData(float[] samples, int channel) {
 			double end = time;

@@ -12,47 +12,16 @@ namespace UnityEngine {
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Tan(float f) => (float)Math.Tan(f);
-		public static float Asin(float f) => (float)Math.Asin(f);
-		public static float Acos(float f) => (float)Math.Acos(f);
 		public static float Atan(float f) => (float)Math.Atan(f);
-		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static float Exp(float p) => (float)Math.Exp(p);
-		public static float Log(float f) => (float)Math.Log(f);
-		public static float Log(float f, float p) => (float)Math.Log(f, p);
 		public static float Log10(float f) => (float)Math.Log10(f);
 
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int v) => Math.Abs(v);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
-		public static float Min(params float[] v) {
-			if (v.Length == 0) return 0;
-			float m = v[0];
-			for (int i = 1; i < v.Length; i++) if (v[i] < m) m = v[i];
-			return m;
-		}
-		public static int Min(params int[] v) {
-			if (v.Length == 0) return 0;
-			int m = v[0];
-			for (int i = 1; i < v.Length; i++) if (v[i] < m) m = v[i];
-			return m;
-		}
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
-		public static float Max(params float[] v) {
-			if (v.Length == 0) return 0;
-			float m = v[0];
-			for (int i = 1; i < v.Length; i++) if (v[i] > m) m = v[i];
-			return m;
-		}
-		public static int Max(params int[] v) {
-			if (v.Length == 0) return 0;
-			int m = v[0];
-			for (int i = 1; i < v.Length; i++) if (v[i] > m) m = v[i];
-			return m;
-		}
 
 		// Round and RoundToInt send halves to the even neighbour, as Unity documents.
 		public static float Floor(float f) => (float)Math.Floor(f);
@@ -60,7 +29,6 @@ namespace UnityEngine {
 		public static float Round(float f) => (float)Math.Round(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
@@ -69,10 +37,6 @@ namespace UnityEngine {
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
-		public static float MoveTowards(float current, float target, float maxDelta) {
-			if (Math.Abs(target - current) <= maxDelta) return target;
-			return current + Sign(target - current) * maxDelta;
-		}
 
 		// 2-D gradient noise on an integer lattice with a fixed permutation; about 0..1, 0.5 on lattice points.
 		static readonly int[] perm = MakePermutation();
@@ -120,10 +84,6 @@ namespace UnityEngine {
 		static System.Random rng = new System.Random(0);
 		static int currentSeed;
 
-		public static int seed {
-			get => currentSeed;
-			set { InitState(value); }
-		}
 		public static void InitState(int s) {
 			currentSeed = s;
 			rng = new System.Random(s);

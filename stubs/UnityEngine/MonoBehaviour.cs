@@ -15,14 +15,6 @@ namespace UnityEngine {
 			return EngineLoop.StartCoroutine(this, (IEnumerator)EngineLoop.Call(this, methodName, value), methodName);
 		}
 
-		public void StopCoroutine(string methodName) {
-			EngineLoop.StopCoroutines(this, co => co.methodName == methodName);
-		}
-
-		public void StopCoroutine(IEnumerator routine) {
-			EngineLoop.StopCoroutines(this, co => co.routine == routine);
-		}
-
 		public void Invoke(string methodName, float time) {
 			EngineLoop.invokes.Add(new EngineLoop.TimedCall { owner = this, methodName = methodName, at = Time.time + time, repeat = -1f });
 		}
@@ -34,11 +26,6 @@ namespace UnityEngine {
 		public void CancelInvoke() {
 			EngineLoop.invokes.RemoveAll(call => call.owner == this);
 		}
-
-		public void CancelInvoke(string methodName) {
-			EngineLoop.invokes.RemoveAll(call => call.owner == this && call.methodName == methodName);
-		}
-
 	}
 
 	public class YieldInstruction {

@@ -110,7 +110,6 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Component {
-		public bool enabled = true;
 		Material[] shared = new Material[0];
 		[NonSerialized] bool instanced;
 
@@ -150,7 +149,6 @@ namespace UnityEngine {
 
 	public class LineRenderer : Renderer {
 		public Vector3[] positions = new Vector3[0];
-		public float startWidth, endWidth;
 
 		public void SetVertexCount(int count) {
 			Array.Resize(ref positions, count);
@@ -158,11 +156,6 @@ namespace UnityEngine {
 
 		public void SetPosition(int index, Vector3 position) {
 			positions[index] = position;
-		}
-
-		public void SetWidth(float start, float end) {
-			startWidth = start;
-			endWidth = end;
 		}
 	}
 
@@ -274,7 +267,6 @@ namespace UnityEngine {
 
 	public static class GUI {
 		internal static readonly List<string> labels = new List<string>();
-		public static GUISkin skin;
 
 		internal static void BeginFrame() {
 			labels.Clear();

@@ -79,10 +79,8 @@ namespace UnityEngine {
 
 		public static bool GetKey(string name) { return now.Contains(name); }
 		public static bool GetKeyDown(string name) { return now.Contains(name) && !last.Contains(name); }
-		public static bool GetKeyUp(string name) { return !now.Contains(name) && last.Contains(name); }
 		public static bool GetKey(KeyCode key) { return GetKey(KeyName(key)); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(KeyName(key)); }
-		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(KeyName(key)); }
 		public static bool GetMouseButton(int button) { return mouseNow.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return mouseNow.Contains(button) && !mouseLast.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return !mouseNow.Contains(button) && mouseLast.Contains(button); }

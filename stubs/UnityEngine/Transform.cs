@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 		public Vector3 localPosition = Vector3.zero;
@@ -35,9 +35,6 @@ namespace UnityEngine {
 			return b == 0f ? 0f : a / b;
 		}
 
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
 		public Transform Find(string childName) {
 			foreach (Transform child in children) if (child.name == childName) return child;
 			return null;
@@ -63,8 +60,6 @@ namespace UnityEngine {
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 point) {
 			Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, point);
@@ -81,32 +76,16 @@ namespace UnityEngine {
 			position += relativeTo == Space.Self ? rotation * translation : translation;
 		}
 
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) {
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
 		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self) {
 			Quaternion q = Quaternion.Euler(eulerAngles);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
 		}
 
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) {
-			Rotate(new Vector3(x, y, z), relativeTo);
-		}
-
 		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
-		}
-
-		public void LookAt(Vector3 worldPosition) {
-			rotation = Quaternion.LookRotation(worldPosition - position);
-		}
-
-		public void LookAt(Transform target) {
-			LookAt(target.position);
 		}
 	}
 }
