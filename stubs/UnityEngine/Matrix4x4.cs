@@ -66,8 +66,6 @@ namespace UnityEngine {
 			};
 		}
 
-		// General inverse by cofactors; a singular matrix gives Matrix4x4.zero.
-
 		public static bool operator ==(Matrix4x4 a, Matrix4x4 b) => a.Equals(b);
 		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) => !a.Equals(b);
 		public bool Equals(Matrix4x4 o) {
